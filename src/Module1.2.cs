@@ -1,3 +1,4 @@
+using std;
 using System.Runtime.InteropServices;
 
 internal partial class Module1
@@ -767,15 +768,15 @@ internal partial class Module1
 		{
 			// The scratch buffer holds cchOutput bytes. The decoder writes at most cchOutput - 1
 			// bytes plus the terminator, so it fits.
-			sbyte* decoded = (sbyte*)AllocateMemory((uint)cchOutput);
+			sbyte* decoded = (sbyte*)malloc((uint)cchOutput);
 			DecodeIso2022Jp(pInput, decoded, cchOutput);
 			if (MultiByteToWideChar(949u, 0u, decoded, -1, pOutput, cchOutput) == 0)
 			{
 				// The buffer is freed on both paths.
-				FreeMemory(decoded);
+				free(decoded);
 				return GetLastError();
 			}
-			FreeMemory(decoded);
+			free(decoded);
 		}
 		else if (MultiByteToWideChar(codePage, 0u, pInput, -1, pOutput, cchOutput) == 0)
 		{

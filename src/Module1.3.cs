@@ -1,3 +1,4 @@
+using std;
 using System.Runtime.InteropServices;
 
 internal partial class Module1 {
@@ -18,9 +19,9 @@ internal partial class Module1 {
     internal static unsafe void ResizeWide(WideString* a, uint _Newsize) {
         var num = (uint)(*(int*)((nint)a + 16));
         if (_Newsize <= num) {
-            bns(a, _Newsize, uint.MaxValue);
+            EraseWide(a, _Newsize, uint.MaxValue);
         } else {
-            bmn(a, _Newsize - num, '\0');
+            AppendWideRepeat(a, _Newsize - num, '\0');
         }
     }
 
@@ -249,7 +250,7 @@ internal partial class Module1 {
         return a;
     }
 
-    internal static unsafe NarrowString* AssignNarrow(NarrowString* a, NarrowString* _Right) => btj(a, _Right, 0, uint.MaxValue);
+    internal static unsafe NarrowString* AssignNarrow(NarrowString* a, NarrowString* _Right) => AssignNarrowSubstring(a, _Right, 0, uint.MaxValue);
 
     internal static unsafe NarrowString* AppendNarrow(NarrowString* a, NarrowString* _Right) => bmh(a, _Right, 0, uint.MaxValue);
 
@@ -259,9 +260,9 @@ internal partial class Module1 {
     internal static unsafe void ResizeNarrow(NarrowString* a, uint _Newsize, sbyte _Ch) {
         var num = (uint)(*(int*)((nint)a + 16));
         if (_Newsize <= num) {
-            boy(a, _Newsize, uint.MaxValue);
+            EraseNarrow(a, _Newsize, uint.MaxValue);
         } else {
-            btj(a, _Newsize - num, _Ch);
+            AppendNarrowRepeat(a, _Newsize - num, _Ch);
         }
     }
 
@@ -273,16 +274,16 @@ internal partial class Module1 {
         *(int*)((nint)a + 20) = 7;
         *(int*)((nint)a + 16) = 0;
         *(short*)a = 0;
-        bla(a, _Right, _Roff, _Count);
+        AssignWideSubstring(a, _Right, _Roff, _Count);
         return a;
     }
 
     internal static unsafe void ResizeWideFill(WideString* a, uint _Newsize, [MarshalAs(UnmanagedType.U2)] char _Ch) {
         uint num = (uint)(*(int*)((nint)a + 16));
         if (_Newsize <= num) {
-            bns(a, _Newsize, uint.MaxValue);
+            EraseWide(a, _Newsize, uint.MaxValue);
         } else {
-            bmn(a, _Newsize - num, _Ch);
+            AppendWideRepeat(a, _Newsize - num, _Ch);
         }
     }
 
@@ -511,7 +512,7 @@ internal partial class Module1 {
     internal static unsafe void ReleaseConstRange(ConstIteratorRange* _Sdest) {
     }
 
-    internal static unsafe NarrowString* AssignNarrowDefault(NarrowString* a, NarrowString* _Right) => btj(a, _Right, 0, uint.MaxValue);
+    internal static unsafe NarrowString* AssignNarrowDefault(NarrowString* a, NarrowString* _Right) => AssignNarrowSubstring(a, _Right, 0, uint.MaxValue);
 
     internal static unsafe IndexLimit* NarrowArgumentSlot(NarrowString* _Right, IndexLimit* _Al) => _Al;
 
@@ -677,7 +678,7 @@ internal partial class Module1 {
                 FreeHashTree(a, (HashNodeMap._Node*)*(int*)((nint)ptr + 8));
                 ptr2 = (HashNodeMap._Node*)*(int*)ptr;
                 // The value stored at offset 12 is destroyed before the node memory is released.
-                cec((NodeHeaderBase*)((nint)_Rootnode + 12));
+                DestroyNodeHeader((NodeHeaderBase*)((nint)_Rootnode + 12));
 
                 delete(_Rootnode);
                 _Rootnode = ptr2;
@@ -713,7 +714,7 @@ internal partial class Module1 {
             } while (0 != *ptr);
 
         int num = (int)((nint)ptr) - (int)((nint)_Right);
-        return 0 != btp(_Left, 0, (uint)(*(int*)((nint)_Left + 16)), _Right, (uint)num);
+        return 0 != CompareNarrowSubstring(_Left, 0, (uint)(*(int*)((nint)_Left + 16)), _Right, (uint)num);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -725,7 +726,7 @@ internal partial class Module1 {
             } while (0 != *(short*)ptr);
 
         uint num = (uint)(int)((nint)ptr - (nint)_Right >> 1);
-        return 0 != bps(_Left, 0, (uint)(*(int*)((nint)_Left + 16)), _Right, num);
+        return 0 != CompareWideSubstring(_Left, 0, (uint)(*(int*)((nint)_Left + 16)), _Right, num);
     }
 
     internal static unsafe PairArgs* InitPairArgs(PairArgs* ptrdiff, WideString* _Val1, WideString* _Val2) {
@@ -750,7 +751,7 @@ internal partial class Module1 {
         else
             ptr = (sbyte*)_Right;
 
-        return btp(_Left, 0, (uint)(*(int*)((nint)_Left + 16)), ptr, num) == 0;
+        return CompareNarrowSubstring(_Left, 0, (uint)(*(int*)((nint)_Left + 16)), ptr, num) == 0;
     }
 
     internal static unsafe IndexLimit* StringArgumentCopy(IndexLimit* _Arg) => _Arg;

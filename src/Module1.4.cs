@@ -1,3 +1,4 @@
+using std;
 internal partial class Module1 {
 /// <summary>
 /// Releases the text inside a parser error held in a set node. The error starts 8 bytes into the
@@ -38,7 +39,7 @@ return;
 *(int*)((nint)_Pdest + 16) = 0;
 *(short*)_Pdest = 0;
 // Offset 0 and count uint.MaxValue copy the whole of the source string.
-AssignText(_Pdest, _Src, 0u, uint.MaxValue);
+AssignWideSubstring(_Pdest, _Src, 0u, uint.MaxValue);
 constructed = true;
 } finally {
 if (!constructed) {
@@ -198,7 +199,7 @@ return;
 *(int*)((nint)_Ptr + 20) = 7;
 *(int*)((nint)_Ptr + 16) = 0;
 *(short*)_Ptr = 0;
-AssignText(_Ptr, _Val, 0u, uint.MaxValue);
+AssignWideSubstring(_Ptr, _Val, 0u, uint.MaxValue);
 constructed = true;
 } finally {
 if (!constructed) {
@@ -258,7 +259,7 @@ end = (sbyte*)((nint)end + 1);
 } while (*end != 0);
 }
 int length = (int)((nint)end - (nint)_Right);
-return (byte)(CompareNarrowRange(_Left, 0u, (uint)(*(int*)((nint)_Left + 16)), _Right, (uint)length) == 0 ? 1 : 0) != 0;
+return (byte)(CompareNarrowSubstring(_Left, 0u, (uint)(*(int*)((nint)_Left + 16)), _Right, (uint)length) == 0 ? 1 : 0) != 0;
 }
 internal static unsafe std.WideString* IdentityText(std.WideString* _Arg) {
 return _Arg;
@@ -354,7 +355,7 @@ return;
 *(int*)((nint)_Ptr + 20) = 7;
 *(int*)((nint)_Ptr + 16) = 0;
 *(short*)_Ptr = 0;
-AssignText(_Ptr, _Val, 0u, uint.MaxValue);
+AssignWideSubstring(_Ptr, _Val, 0u, uint.MaxValue);
 constructed = true;
 } finally {
 if (!constructed) {
@@ -393,7 +394,7 @@ text = (std.WideString*)((nint)_Ptr + 8);
 *(int*)((nint)text + 20) = 7;
 *(int*)((nint)text + 16) = 0;
 *(short*)text = 0;
-AssignText(text, (std.WideString*)((nint)_Val + 8), 0u, uint.MaxValue);
+AssignWideSubstring(text, (std.WideString*)((nint)_Val + 8), 0u, uint.MaxValue);
 constructed = true;
 } finally {
 if (!constructed) {
@@ -447,7 +448,7 @@ std.WideString* text = (std.WideString*)((nint)self + 8);
 *(int*)((nint)text + 20) = 7;
 *(int*)((nint)text + 16) = 0;
 *(short*)text = 0;
-AssignText(text, (std.WideString*)((nint)source + 8), 0u, uint.MaxValue);
+AssignWideSubstring(text, (std.WideString*)((nint)source + 8), 0u, uint.MaxValue);
 return self;
 }
 /// <summary>
@@ -609,14 +610,14 @@ internal static unsafe TAttachContentEx* ResetAttachContent(TAttachContentEx* se
 return self;
 }
 internal static unsafe int IsInputAtEnd(CMsgParserEx.CInput* self) {
-return feof(*(int*)((nint)self + 4));
+return feof((_iobuf*)*(int*)((nint)self + 4));
 }
 internal static unsafe int GetInputPosition(CMsgParserEx.CInput* self) {
-return ftell(*(int*)((nint)self + 4));
+return ftell((_iobuf*)*(int*)((nint)self + 4));
 }
 internal static unsafe void SetInputPosition(CMsgParserEx.CInput* self, int fp) {
 // Origin 0 means the position is counted from the start of the file.
-fseek(*(int*)((nint)self + 4), fp, 0);
+fseek((_iobuf*)*(int*)((nint)self + 4), fp, 0);
 }
 /// <summary>
 /// Offset 8 is the current position and offset 4 the start. The result is the distance between
@@ -658,9 +659,9 @@ uint file = (uint)(*(int*)((nint)self + 4));
 if (file == 0u) {
 return false;
 }
-*(int*)((nint)self + 8) = ftell(file);
+*(int*)((nint)self + 8) = ftell((_iobuf*)file);
 int result;
-if ((nint)fgets(Line, Size, *(int*)((nint)self + 4)) == 0) {
+if ((nint)fgets(Line, Size, (_iobuf*)*(int*)((nint)self + 4)) == 0) {
 result = 0;
 } else {
 result = 1;
@@ -668,7 +669,7 @@ result = 1;
 return (byte)result != 0;
 }
 internal static unsafe void RestoreInputPosition(CMsgParserEx.CInput* self) {
-fseek(*(int*)((nint)self + 4), *(int*)((nint)self + 8), 0);
+fseek((_iobuf*)*(int*)((nint)self + 4), *(int*)((nint)self + 8), 0);
 }
 internal static unsafe void ResetMemInputPosition(CMsgParserEx.CMemInput* self) {
 *(int*)((nint)self + 8) = *(int*)((nint)self + 12);
@@ -815,7 +816,7 @@ if (psz == null) {
 int length = lstrlenA(psz) + 1;
 // The first try sizes the buffer to the ANSI length. It uses the 128-character inline storage at
 // offset 4 when that is enough, and heap storage otherwise.
-AllocateConversionBuffer((char**)self, length, (char*)((nint)self + 4), 128);
+ConvAllocMemory((char**)self, length, (char*)((nint)self + 4), 128);
 if (0 == MultiByteToWideChar(nCodePage, 0u, psz, length, (char*)*(int*)self, length)) {
 bool converted = false;
 // Only a too-small buffer (error 122) gets a retry. Any other failure of the first call goes
@@ -824,13 +825,13 @@ if (GetLastError() == 122u) {
 // With a null buffer and zero size, the call returns the number of wide characters needed. The
 // buffer is then grown to that size before the second try.
 int required = MultiByteToWideChar(nCodePage, 0u, psz, length, null, 0);
-AllocateConversionBuffer((char**)self, required, (char*)((nint)self + 4), 128);
+ConvAllocMemory((char**)self, required, (char*)((nint)self + 4), 128);
 converted = 0 != MultiByteToWideChar(nCodePage, 0u, psz, length, (char*)*(int*)self, required);
 }
 // A failed retry, or a failure that was not about buffer size, throws. The buffer is never left
 // half converted without notice.
 if (!converted) {
-ThrowConversionFailure();
+ThrowLastWin32();
 }
 }
 }

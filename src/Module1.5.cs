@@ -126,7 +126,7 @@ internal partial class Module1
         WideString* ej = (WideString*)((int)_Pdest + 8);
         if ((uint)(*(int*)((int)ej + 20)) >= 8)
         {
-            delete(*((int*)ej));
+            delete((void*)*((int*)ej));
         }
         *(int*)((int)ej + 20) = 7;
         *(int*)((int)ej + 16) = 0;
@@ -181,7 +181,7 @@ internal partial class Module1
         WideString* ej = (WideString*)((int)_Ptr + 8);
         if ((uint)(*(int*)((int)ej + 20)) >= 8)
         {
-            delete(*((int*)ej));
+            delete((void*)*((int*)ej));
         }
         *(int*)((int)ej + 20) = 7;
         *(int*)((int)ej + 16) = 0;
@@ -251,7 +251,7 @@ internal partial class Module1
         WideString* ej = (WideString*)((int)_Ptr + 8);
         if ((uint)(*(int*)((int)ej + 20)) >= 8)
         {
-            delete(*((int*)ej));
+            delete((void*)*((int*)ej));
         }
         *(int*)((int)ej + 20) = 7;
         *(int*)((int)ej + 16) = 0;
@@ -267,7 +267,7 @@ internal partial class Module1
         WideString* ej = (WideString*)((int)a + 8);
         if ((uint)(*(int*)((int)ej + 20)) >= 8)
         {
-            delete(*((int*)ej));
+            delete((void*)*((int*)ej));
         }
         *(int*)((int)ej + 20) = 7;
         *(int*)((int)ej + 16) = 0;
@@ -284,7 +284,7 @@ internal partial class Module1
         WideString* ej = (WideString*)((int)a + 8);
         if ((uint)(*(int*)((int)ej + 20)) >= 8)
         {
-            delete(*((int*)ej));
+            delete((void*)*((int*)ej));
         }
         *(int*)((int)ej + 20) = 7;
         *(int*)((int)ej + 16) = 0;
@@ -420,7 +420,7 @@ internal partial class Module1
         // bytes, which fits the 128-byte inline buffer at offset 4, so nothing is allocated.
         int num = pointer * 4;
         ConvAllocMemory((sbyte**)a, num, (sbyte*)((int)a + 4), 128);
-        if (WideCharToMultiByte(nConvertCodePage, 0, psz, pointer, *((int*)a), num, 0, 0) == 0)
+        if (WideCharToMultiByte(nConvertCodePage, 0, psz, pointer, (sbyte*)*((int*)a), num, null, null) == 0)
         {
             // Only an insufficient-buffer failure (Win32 error 122) is retried. A size query with
             // no output buffer returns the exact byte count, the buffer is resized and the
@@ -428,9 +428,9 @@ internal partial class Module1
             // ThrowLastWin32.
             if (GetLastError() == 122)
             {
-                num = WideCharToMultiByte(nConvertCodePage, 0, psz, pointer, 0, 0, 0, 0);
+                num = WideCharToMultiByte(nConvertCodePage, 0, psz, pointer, null, 0, null, null);
                 ConvAllocMemory((sbyte**)a, num, (sbyte*)((int)a + 4), 128);
-                if (WideCharToMultiByte(nConvertCodePage, 0, psz, pointer, *((int*)a), num, 0, 0) != 0)
+                if (WideCharToMultiByte(nConvertCodePage, 0, psz, pointer, (sbyte*)*((int*)a), num, null, null) != 0)
                 {
                     return;
                 }
@@ -504,17 +504,17 @@ internal partial class Module1
 
     internal unsafe static int IsFileInputEnd(CVCardParser.CFileInput* a)
     {
-        return feof(*((int*)a + 1));
+        return feof((_iobuf*)*((int*)a + 1));
     }
 
     internal unsafe static int GetFilePosition(CVCardParser.CFileInput* a)
     {
-        return ftell(*((int*)a + 1));
+        return ftell((_iobuf*)*((int*)a + 1));
     }
 
     internal unsafe static void SetFilePosition(CVCardParser.CFileInput* a, int fp)
     {
-        fseek(*((int*)a + 1), fp, 0);
+        fseek((_iobuf*)*((int*)a + 1), fp, 0);
     }
 
     /// <summary>
@@ -538,7 +538,7 @@ internal partial class Module1
 
     internal unsafe static void DestroyStringMap(std.StringMap* a)
     {
-        cmz((std.StringMapBase*)a);
+        cql((std.TreeValueBase*)a);
     }
 
     #endregion
@@ -582,11 +582,11 @@ internal partial class Module1
                 num2 = (uint)(num - num3);
                 if (num2 <= num1)
                 {
-                    boy(str, num2, uint.MaxValue);
+                    EraseNarrow(str, num2, uint.MaxValue);
                 }
                 else
                 {
-                    btj(str, num2 - num1, (sbyte)0);
+                    AppendNarrowRepeat(str, num2 - num1, (sbyte)0);
                 }
                 num1 = (uint)(*((int*)str + 4));
                 num = (int)num1;
@@ -610,15 +610,15 @@ internal partial class Module1
         {
             return false;
         }
-        *((int*)a + 2) = ftell(num);
-        int num1 = (int)fgets(Line, Size, *((int*)a + 1));
+        *((int*)a + 2) = ftell((_iobuf*)num);
+        int num1 = (int)fgets(Line, Size, (_iobuf*)*((int*)a + 1));
         return (num1 == 0 ? false : true);
     }
 
     internal unsafe static void RewindFileLine(CVCardParser.CFileInput* a)
     {
         // Seeks from the start of the file (origin 0) to the offset ReadFileLine saved.
-        fseek(*((int*)a + 1), *((int*)a + 2), 0);
+        fseek((_iobuf*)*((int*)a + 1), *((int*)a + 2), 0);
     }
 
     /// <summary>
@@ -748,7 +748,7 @@ internal partial class Module1
 
     internal unsafe static void FreeHeadNode(TreeHeaderAllocator* a)
     {
-        delete(*((int*)a + 1));
+        delete((void*)*((int*)a + 1));
     }
 
     internal unsafe static NarrowString* GetTreeNodeKey(std.op._Node* _Pnode)
@@ -770,7 +770,7 @@ internal partial class Module1
         sbyte* _Ptr;
         uint num = (uint)(*((int*)_Right + 4));
         _Ptr = (16 <= (uint)(*((int*)_Right + 5)) ? (sbyte*)(*((int*)_Right)) : (sbyte*)_Right);
-        return (int)(byte)((btp(_Left, 0, (uint)(*((int*)_Left + 4)), _Ptr, num) >= 0 ? 0 : 1)) != 0;
+        return (int)(byte)((CompareNarrowSubstring(_Left, 0, (uint)(*((int*)_Left + 4)), _Ptr, num) >= 0 ? 0 : 1)) != 0;
     }
 
     internal unsafe static TreeIterator3* InitTreeIterator(TreeIterator3* a, std.op._Node* _Pnode, TreeHeaderAllocator* _Plist)
@@ -916,7 +916,7 @@ internal partial class Module1
         sbyte* _Ptr;
         uint num = (uint)(*((int*)_Right + 4));
         _Ptr = (16 <= (uint)(*((int*)_Right + 5)) ? (sbyte*)(*((int*)_Right)) : (sbyte*)_Right);
-        return (int)(byte)((btp(_Left, 0, (uint)(*((int*)_Left + 4)), _Ptr, num) >= 0 ? 0 : 1)) != 0;
+        return (int)(byte)((CompareNarrowSubstring(_Left, 0, (uint)(*((int*)_Left + 4)), _Ptr, num) >= 0 ? 0 : 1)) != 0;
     }
 
     internal unsafe static TreeNodeAllocator* InitTreeNodeAllocator(TreeNodeAllocator* a, TreeAllocator2* b)

@@ -1,3 +1,4 @@
+using std;
 internal partial class Module1
 {
     internal static unsafe void md4_block_host_order(MD4_CTX* c, void* data, int num)
@@ -1103,7 +1104,7 @@ internal partial class Module1
             } while (*(short*)end != 0);
         }
         uint length = (uint)(end - Charset);
-        bla((WideString*)((byte*)parser + 4), Charset, length);
+        AssignWideBuffer((WideString*)((byte*)parser + 4), Charset, length);
     }
 
     internal static unsafe void SetValueCharset(CMsgParserEx* parser, char* Charset)
@@ -1117,7 +1118,7 @@ internal partial class Module1
             } while (*(short*)end != 0);
         }
         uint length = (uint)(end - Charset);
-        bla((WideString*)((byte*)parser + 32), Charset, length);
+        AssignWideBuffer((WideString*)((byte*)parser + 32), Charset, length);
     }
 
     internal static unsafe void SetTextCharset(CMsgParserEx* parser, char* Charset)
@@ -1131,6 +1132,6 @@ internal partial class Module1
             } while (*(short*)end != 0);
         }
         uint length = (uint)(end - Charset);
-        bla((WideString*)((byte*)parser + 96), Charset, length);
+        AssignWideBuffer((WideString*)((byte*)parser + 96), Charset, length);
     }
 }

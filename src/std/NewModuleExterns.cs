@@ -441,7 +441,7 @@ namespace std
             *(int*)((byte*)target + 20) = 7;
             *(int*)((byte*)target + 16) = 0;
             *(short*)target = 0;
-            Module1.bla(target, source, 0u, uint.MaxValue);
+            Module1.AssignWideSubstring(target, source, 0u, uint.MaxValue);
         }
 
         [SpecialName]

@@ -31,6 +31,36 @@ namespace TORVINIA.MailCarrier.AuxNet
             return ParseAllEx(msgData, attachFolder, prefix, attachFlag, false);
         }
 
+        /// <summary>
+        /// Parses the message file. With noSave no attachment is written. False when the file
+        /// cannot be read or an attachment cannot be saved.
+        /// </summary>
+        public unsafe bool ParseAll(string msgPath, string attachFolder, string prefix, AttachFlag attachFlag, bool noSave)
+        {
+            byte[] data;
+            try
+            {
+                data = System.IO.File.ReadAllBytes(msgPath);
+            }
+            catch (System.IO.IOException)
+            {
+                return false;
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return false;
+            }
+            return _pParser->Parse(data, attachFolder, prefix, (int)attachFlag, noSave);
+        }
+
+        /// <summary>
+        /// Parses the message's text itself, as ParseAll parses a file.
+        /// </summary>
+        public unsafe bool ParseAllEx(string msgData, string attachFolder, string prefix, AttachFlag attachFlag, bool noSave)
+        {
+            return _pParser->Parse(System.Text.Encoding.UTF8.GetBytes(msgData), attachFolder, prefix, (int)attachFlag, noSave);
+        }
+
         #region "Properties"
         public unsafe string FromName
         {
@@ -80,6 +110,20 @@ namespace TORVINIA.MailCarrier.AuxNet
             _pParser = CMsgParserEx.CreateInstance(false);
         }
 
+
+        /// <summary>
+        /// Releases the native parser. _pParser is set to null, so a second call does nothing.
+        /// </summary>
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool bDispose)
+        {
+            CMsgParserEx* parser = _pParser;
+            if (parser != null)
+            {
+                CMsgParserEx.Release(parser);
+                _pParser = null;
+            }
+        }
 
         public void Dispose()
         {

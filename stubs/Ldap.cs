@@ -1,0 +1,7 @@
+// Stand-in for the handle types of the Windows LDAP client library (wldap32). Opaque: the library
+// hands them out and takes them back, and no job of this library opens a directory session.
+internal struct ldap { }
+internal struct ldapmsg { }
+internal struct ldapmodW { }
+internal struct berelement { }
+internal struct l_timeval { }
