@@ -8,8 +8,8 @@ using std;
 /// <summary>
 /// The native mail parser behind AuxMailParser. It follows a message's MIME structure, keeps the
 /// sender, the priority and the sizes of the text and html bodies, and saves the attachments.
-/// The block keeps the charset strings that Module1 sets at offsets 4, 32 and 96 and the
-/// attachment list at 160; the parse results follow from 176.
+/// The block keeps the charset strings that Module1 sets at offsets 4, 32 and 96 (freed with the
+/// parser) and the attachment list at 160; the parse results follow from 176.
 /// </summary>
 [StructLayout(LayoutKind.Explicit, Size = 256)]
 internal unsafe struct CMsgParserEx
@@ -26,6 +26,15 @@ internal unsafe struct CMsgParserEx
         /// </summary>
         internal int htmln_;
     }
+
+    [FieldOffset(4)]
+    private WideString nameCharset_;
+
+    [FieldOffset(32)]
+    private WideString valueCharset_;
+
+    [FieldOffset(96)]
+    private WideString textCharset_;
 
     [FieldOffset(176)]
     internal MailInfo mailinfo_;
@@ -93,6 +102,9 @@ internal unsafe struct CMsgParserEx
     /// </summary>
     internal static void Release(CMsgParserEx* parser)
     {
+        WideString.ReleaseBuffer(&parser->nameCharset_);
+        WideString.ReleaseBuffer(&parser->valueCharset_);
+        WideString.ReleaseBuffer(&parser->textCharset_);
         WideString.ReleaseBuffer(&parser->nameFrom_);
         WideString.ReleaseBuffer(&parser->addrFrom_);
         Module1.delete(parser);

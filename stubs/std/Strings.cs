@@ -82,20 +82,27 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Replaces count characters at off with srcCount characters from src (or srcCount copies of
-    /// the single character at src when repeat is set). src may point into the string itself.
+    /// How many of count characters from off the string holds; an off past the end throws, as the
+    /// library's out_of_range does.
     /// </summary>
-    private static unsafe void ReplaceString(void* s, uint off, uint count, byte* src, uint srcCount, bool repeat, int charSize)
+    private static unsafe uint SubstringCount(void* s, uint off, uint count)
     {
         uint size = StringSize(s);
         if (off > size)
         {
             throw new System.ArgumentOutOfRangeException(nameof(off));
         }
-        if (count > size - off)
-        {
-            count = size - off;
-        }
+        return count < size - off ? count : size - off;
+    }
+
+    /// <summary>
+    /// Replaces count characters at off with srcCount characters from src (or srcCount copies of
+    /// the single character at src when repeat is set). src may point into the string itself.
+    /// </summary>
+    private static unsafe void ReplaceString(void* s, uint off, uint count, byte* src, uint srcCount, bool repeat, int charSize)
+    {
+        uint size = StringSize(s);
+        count = SubstringCount(s, off, count);
         byte[] insert = new byte[srcCount * charSize];
         for (int i = 0; i < insert.Length; i++)
         {
@@ -127,15 +134,7 @@ internal partial class Module1
     /// </summary>
     private static unsafe int CompareString(void* s, uint off, uint count, byte* right, uint rightCount, int charSize)
     {
-        uint size = StringSize(s);
-        if (off > size)
-        {
-            throw new System.ArgumentOutOfRangeException(nameof(off));
-        }
-        if (count > size - off)
-        {
-            count = size - off;
-        }
+        count = SubstringCount(s, off, count);
         byte* left = StringData(s, charSize) + off * charSize;
         uint n = count < rightCount ? count : rightCount;
         for (uint i = 0; i < n; i++)
@@ -199,12 +198,7 @@ internal partial class Module1
 
     internal static unsafe WideString* AssignWideSubstring(WideString* a, WideString* _Right, uint _Roff, uint _Count)
     {
-        uint size = StringSize(_Right);
-        if (_Roff > size)
-        {
-            throw new System.ArgumentOutOfRangeException(nameof(_Roff));
-        }
-        uint count = _Count < size - _Roff ? _Count : size - _Roff;
+        uint count = SubstringCount(_Right, _Roff, _Count);
         return AssignWideBuffer(a, (char*)StringData(_Right, 2) + _Roff, count);
     }
 
@@ -249,12 +243,7 @@ internal partial class Module1
 
     internal static unsafe NarrowString* AssignNarrowSubstring(NarrowString* a, NarrowString* _Right, uint _Roff, uint _Count)
     {
-        uint size = StringSize(_Right);
-        if (_Roff > size)
-        {
-            throw new System.ArgumentOutOfRangeException(nameof(_Roff));
-        }
-        uint count = _Count < size - _Roff ? _Count : size - _Roff;
+        uint count = SubstringCount(_Right, _Roff, _Count);
         return AssignNarrowChars(a, (sbyte*)StringData(_Right, 1) + _Roff, count);
     }
 
@@ -269,12 +258,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe NarrowString* bmh(NarrowString* a, NarrowString* _Right, uint _Roff, uint _Count)
     {
-        uint size = StringSize(_Right);
-        if (_Roff > size)
-        {
-            throw new System.ArgumentOutOfRangeException(nameof(_Roff));
-        }
-        uint count = _Count < size - _Roff ? _Count : size - _Roff;
+        uint count = SubstringCount(_Right, _Roff, _Count);
         return AppendNarrowBuffer(a, (sbyte*)StringData(_Right, 1) + _Roff, count);
     }
 
