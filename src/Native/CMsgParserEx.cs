@@ -488,7 +488,7 @@ internal unsafe struct CMsgParserEx
                     : DecodeQuotedPrintable(Latin1.GetBytes(encoded), 0, encoded.Length, true);
                 result.Append(Encoding.GetEncoding(charset).GetString(bytes));
             }
-            catch (ArgumentException)
+            catch (Exception e) when (e is ArgumentException || e is NotSupportedException)
             {
                 result.Append(text, begin, wordEnd + 2 - begin);
             }

@@ -129,7 +129,7 @@ internal partial class Module1
         {
             return (uint)System.Text.Encoding.GetEncoding(new string(Charset).Trim()).CodePage;
         }
-        catch (ArgumentException)
+        catch (Exception e) when (e is ArgumentException || e is NotSupportedException)
         {
             return 0u;
         }

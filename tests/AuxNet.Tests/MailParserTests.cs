@@ -73,6 +73,7 @@ public class MailParserTests : IDisposable
     [InlineData("From: =?iso-8859-1?Q?Andr=E9_M?= <a@x>\r\n", "André M", "a@x")]
     [InlineData("From: =?euc-kr?B?x9GxuQ==?= =?ks_c_5601-1987?B?vu4=?= <k@x>\r\n", "한국어", "k@x")]
     [InlineData("From: plain@x\r\n", "", "plain@x")]
+    [InlineData("From: =?x-none?B?YQ==?= <u@x>\r\n", "=?x-none?B?YQ==?=", "u@x")]
     public void FromGivesDecodedNameAndAddress(string from, string name, string address)
     {
         using (AuxMailParser parser = new AuxMailParser())
