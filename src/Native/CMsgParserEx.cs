@@ -167,7 +167,7 @@ internal unsafe struct CMsgParserEx
             }
         }
         ParseState state = new ParseState { Folder = folder, Prefix = prefix ?? "", Flags = flags, NoSave = noSave };
-        bool parsed = ParseEntity(data, 0, data.Length, state);
+        bool parsed = ParseEntity(data, headers, pos, data.Length, state);
         mailinfo_.textn_ = state.TextSize;
         mailinfo_.htmln_ = state.HtmlSize;
         return parsed;
@@ -312,13 +312,11 @@ internal unsafe struct CMsgParserEx
     }
 
     /// <summary>
-    /// Parses the entity between start and end: a multipart one part by part, a single part by
-    /// its content.
+    /// Parses the entity whose headers have been read and whose body runs from bodyStart to end:
+    /// a multipart one part by part, a single part by its content.
     /// </summary>
-    private static bool ParseEntity(byte[] data, int start, int end, ParseState state)
+    private static bool ParseEntity(byte[] data, Dictionary<string, string> headers, int bodyStart, int end, ParseState state)
     {
-        int bodyStart = start;
-        Dictionary<string, string> headers = ReadHeaders(data, ref bodyStart, end);
         string header;
         Dictionary<string, string> typeParameters = new Dictionary<string, string>();
         string type = headers.TryGetValue("content-type", out header) ? SplitParameters(header, typeParameters) : "text/plain";
@@ -354,6 +352,16 @@ internal unsafe struct CMsgParserEx
     }
 
     /// <summary>
+    /// Parses the part between start and end: its headers, then its body.
+    /// </summary>
+    private static bool ParsePart(byte[] data, int start, int end, ParseState state)
+    {
+        int bodyStart = start;
+        Dictionary<string, string> headers = ReadHeaders(data, ref bodyStart, end);
+        return ParseEntity(data, headers, bodyStart, end, state);
+    }
+
+    /// <summary>
     /// Parses each part between the delimiter lines; the line break before a delimiter belongs to
     /// the delimiter. The close delimiter ends the parts.
     /// </summary>
@@ -379,7 +387,7 @@ internal unsafe struct CMsgParserEx
                     {
                         partEnd--;
                     }
-                    if (!ParseEntity(data, partStart, partEnd, state))
+                    if (!ParsePart(data, partStart, partEnd, state))
                     {
                         return false;
                     }
@@ -392,7 +400,7 @@ internal unsafe struct CMsgParserEx
             }
             pos = next;
         }
-        return partStart < 0 || ParseEntity(data, partStart, end, state);
+        return partStart < 0 || ParsePart(data, partStart, end, state);
     }
 
     /// <summary>
