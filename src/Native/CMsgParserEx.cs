@@ -147,7 +147,7 @@ internal unsafe struct CMsgParserEx
     /// <summary>
     /// Parses the whole message in data, replacing what an earlier parse left. Attachments go
     /// into folder, each named prefix + its file name (or prefix + its ordinal + its extension
-    /// with name mangling); noSave writes none. Returns false when an attachment cannot be saved.
+    /// with name mangling or without a file name); noSave writes none. Returns false when an attachment cannot be saved.
     /// </summary>
     internal bool Parse(byte[] data, string folder, string prefix, int flags, bool noSave)
     {
@@ -223,7 +223,7 @@ internal unsafe struct CMsgParserEx
             {
                 length++;
             }
-            return Latin1.GetString(line, 0, length);
+            return Encoding.UTF8.GetString(line, 0, length);
         }
     }
 
@@ -445,9 +445,9 @@ internal unsafe struct CMsgParserEx
         for (int i = start; i < end; i++)
         {
             byte b = data[i];
-            if (b == '=' && i + 1 < end && (data[i + 1] == '\n' || (data[i + 1] == '\r' && i + 2 < end && data[i + 2] == '\n')))
+            if (b == '=' && (i + 1 == end || data[i + 1] == '\n' || (data[i + 1] == '\r' && i + 2 < end && data[i + 2] == '\n')))
             {
-                i += data[i + 1] == '\r' ? 2 : 1;
+                i += i + 1 < end && data[i + 1] == '\r' ? 2 : 1;
             }
             else if (b == '=' && i + 2 < end)
             {
@@ -518,7 +518,7 @@ internal unsafe struct CMsgParserEx
             return true;
         }
         fileName = Path.GetFileName(fileName);
-        string saveName = (state.Flags & NameMangling) != 0
+        string saveName = (state.Flags & NameMangling) != 0 || fileName.Length == 0
             ? state.Prefix + state.Ordinal + Path.GetExtension(fileName)
             : state.Prefix + fileName;
         try

@@ -32,7 +32,7 @@ public class MailParserTests : IDisposable
             "Content-Type: multipart/mixed;\r\n boundary=\"b1\"\r\n\r\npreamble\r\n" +
             "--b1\r\nContent-Type: multipart/alternative; boundary=b2\r\n\r\n" +
             "--b2\r\nContent-Type: text/plain\r\n\r\nplain text\r\n" +
-            "--b2\r\nContent-Type: text/html\r\n\r\n<b>html</b>\r\n--b2--\r\n" +
+            "--b2\r\nContent-Type: text/html\r\nContent-Transfer-Encoding: quoted-printable\r\n\r\n<b>html</b>=\r\n--b2--\r\n" +
             "--b1\r\nContent-Type: text/plain\r\nContent-Disposition: attachment; filename=\"a.txt\"\r\n" +
             "Content-Transfer-Encoding: base64\r\n\r\naGVs\r\nbG8=\r\n--b1--\r\n");
         string folder = Path.Combine(_dir, "out");
@@ -72,6 +72,7 @@ public class MailParserTests : IDisposable
     [Theory]
     [InlineData("From: =?iso-8859-1?Q?Andr=E9_M?= <a@x>\r\n", "André M", "a@x")]
     [InlineData("From: =?euc-kr?B?x9GxuQ==?= =?ks_c_5601-1987?B?vu4=?= <k@x>\r\n", "한국어", "k@x")]
+    [InlineData("From: 김철수 <kim@x.kr>\r\n", "김철수", "kim@x.kr")]
     [InlineData("From: plain@x\r\n", "", "plain@x")]
     [InlineData("From: =?x-none?B?YQ==?= <u@x>\r\n", "=?x-none?B?YQ==?=", "u@x")]
     public void FromGivesDecodedNameAndAddress(string from, string name, string address)
@@ -90,19 +91,21 @@ public class MailParserTests : IDisposable
         using (AuxMailParser parser = new AuxMailParser())
         {
             Assert.False(parser.ParseAll(Path.Combine(_dir, "missing.eml"), _dir, "", 0));
+            Assert.False(parser.ParseAll("", _dir, "", 0));
         }
     }
 
     [Fact]
     public void MissingFolderFailsUnlessCreateFolder()
     {
-        string mail = Message("", Attachment("x.bin", "AAEC"));
+        string mail = Message("", "--b1\r\nContent-Disposition: attachment\r\n\r\nnameless\r\n", Attachment("x.bin", "AAEC"));
         string folder = Path.Combine(_dir, "a", "b");
         using (AuxMailParser parser = new AuxMailParser())
         {
             Assert.False(parser.ParseAllEx(mail, folder, "", AuxMailParser.AttachFlag.ATTACH_FILENAME));
             Assert.False(Directory.Exists(folder));
             Assert.True(parser.ParseAllEx(mail, folder, "", AuxMailParser.AttachFlag.CREATE_FOLDER));
+            Assert.Equal("nameless", File.ReadAllText(Path.Combine(folder, "1")));
             Assert.Equal(new byte[] { 0, 1, 2 }, File.ReadAllBytes(Path.Combine(folder, "x.bin")));
         }
     }

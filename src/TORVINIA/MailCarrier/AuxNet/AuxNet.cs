@@ -50,6 +50,10 @@ namespace TORVINIA.MailCarrier.AuxNet
             {
                 return false;
             }
+            catch (ArgumentException)
+            {
+                return false;
+            }
             return _pParser->Parse(data, attachFolder, prefix, (int)attachFlag, noSave);
         }
 
