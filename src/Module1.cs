@@ -472,7 +472,7 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal static extern unsafe int InterlockedIncrement(int* p0);
 
-	[DllImport("MSVCR100.dll", EntryPoint = "??_U@YAPAXIHPBD@Z", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("MSVCR100.dll", EntryPoint = "??_V@YAXPAX@Z", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal static extern unsafe void DisposeByteString(sbyte* p0);
@@ -571,10 +571,10 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal static extern ushort towupper(ushort p0);
 
-	[DllImport("MSVCR100.dll", EntryPoint = "div", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("MSVCR100.dll", EntryPoint = "strstr", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal static extern unsafe sbyte* div(sbyte* p0, sbyte* p1);
+	internal static extern unsafe sbyte* strstr(sbyte* p0, sbyte* p1);
 
 	/// <summary>
 	/// With p3 as -1 and p5 as 0, this returns the needed size in characters including the
@@ -681,7 +681,7 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal static extern unsafe void* FindFirstFileW(char* p0, _WIN32_FIND_DATAW* p1);
 
-	[DllImport("MSVCR100.dll", EntryPoint = "_wcsinc", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("MSVCR100.dll", EntryPoint = "wcschr", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal static extern unsafe char* FindWideCharInString(char* p0, [MarshalAs(UnmanagedType.U2)] char p1);

@@ -328,7 +328,8 @@ internal partial class Module1
                         }
                         catch (OutOfMemoryException)
                         {
-                            // Retries with a much smaller reallocation when the large one fails.
+                            // Retries with a much smaller reallocation when the large one fails: 8 more bytes,
+                            // which is two more entries.
                             IntPtr newSize = new IntPtr((int)(*__pexit_list_size * 4 + 8));
                             IntPtr hglobal = new IntPtr(beginPtr);
                             IntPtr newTable = Marshal.ReAllocHGlobal(hglobal, newSize);
@@ -336,7 +337,7 @@ internal partial class Module1
                             // block.
                             endPtr = (delegate*<void>*)((byte*)newTable.ToPointer() + ((byte*)endPtr - (byte*)beginPtr));
                             beginPtr = (delegate*<void>*)newTable.ToPointer();
-                            *__pexit_list_size += 4;
+                            *__pexit_list_size += 2;
                         }
                     }
                     *endPtr = func;
