@@ -574,7 +574,7 @@ internal partial class Module1
 	[DllImport("MSVCR100.dll", EntryPoint = "strstr", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal static extern unsafe sbyte* strstr(sbyte* p0, sbyte* p1);
+	internal static extern unsafe sbyte* FindSubstringNative(sbyte* p0, sbyte* p1);
 
 	/// <summary>
 	/// With p3 as -1 and p5 as 0, this returns the needed size in characters including the

@@ -26,29 +26,6 @@ internal struct tagVARIANT { }
 internal partial class Module1
 {
     /// <summary>
-    /// The C runtime's strstr: the first place of _SubStr in _Str, or null.
-    /// </summary>
-    internal static unsafe sbyte* FindSubstringNative(sbyte* _Str, sbyte* _SubStr)
-    {
-        for (sbyte* at = _Str; ; at++)
-        {
-            int i = 0;
-            while (_SubStr[i] != 0 && at[i] == _SubStr[i])
-            {
-                i++;
-            }
-            if (_SubStr[i] == 0)
-            {
-                return at;
-            }
-            if (*at == 0)
-            {
-                return null;
-            }
-        }
-    }
-
-    /// <summary>
     /// The C runtime's wcschr: the first _Ch in _Str (the terminator included), or null.
     /// </summary>
     internal static unsafe char* diw(char* _Str, char _Ch)
