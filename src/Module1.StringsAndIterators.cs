@@ -41,7 +41,7 @@ internal partial class Module1 {
         }
 
         // The byte distance is halved to get characters; a six-byte text is three characters.
-        return blf(a, _Ptr, _Off, (uint)(int)((nint)ptr - (nint)_Ptr >> 1));
+        return FindWideBuffer(a, _Ptr, _Off, (uint)(int)((nint)ptr - (nint)_Ptr >> 1));
     }
 
     /// <summary>
@@ -128,11 +128,11 @@ internal partial class Module1 {
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsVectorEmpty(VectorBase* a) => 0 == *(int*)((nint)a + 16);
 
-    internal static unsafe WideString* VectorBegin(VectorBase* a) => bwu((VectorCore*)a);
+    internal static unsafe WideString* VectorBegin(VectorBase* a) => DequeFront((VectorCore*)a);
 
-    internal static unsafe void VectorPushBack(VectorBase* a, WideString* _Val) => bwv((VectorCore*)a, _Val);
+    internal static unsafe void VectorPushBack(VectorBase* a, WideString* _Val) => DequePushBack((VectorCore*)a, _Val);
 
-    internal static unsafe void VectorClear(VectorBase* a) => bww((VectorCore*)a);
+    internal static unsafe void VectorClear(VectorBase* a) => DequeClear((VectorCore*)a);
 
     /// <summary>
     /// The result pointer first aims at the inline area four bytes into the buffer object, which
@@ -252,7 +252,7 @@ internal partial class Module1 {
 
     internal static unsafe NarrowString* AssignNarrow(NarrowString* a, NarrowString* _Right) => AssignNarrowSubstring(a, _Right, 0, uint.MaxValue);
 
-    internal static unsafe NarrowString* AppendNarrow(NarrowString* a, NarrowString* _Right) => bmh(a, _Right, 0, uint.MaxValue);
+    internal static unsafe NarrowString* AppendNarrow(NarrowString* a, NarrowString* _Right) => AppendNarrowSubstring(a, _Right, 0, uint.MaxValue);
 
     /// <summary>
     /// Like ResizeWide, but the caller chooses the fill character for growth.
@@ -347,7 +347,7 @@ internal partial class Module1 {
 
                 // Comparing against the data start ends the loop before the pointer would step
                 // below the buffer.
-                if ((nint)ptr2 == (nint)bmp(a))
+                if ((nint)ptr2 == (nint)WideStringData(a))
                     break;
 
                 ptr2--;
@@ -462,7 +462,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe Bookmark* ReleaseBookmark(Bookmark* a) {
-        byu((ContainerHeadB*)a);
+        ResetContainerHead((ContainerHeadB*)a);
         return a;
     }
 
@@ -522,7 +522,7 @@ internal partial class Module1 {
 
     internal static unsafe void FreeTreeNode(TreeAllocator* a, TreeMap._Node* _Ptr, uint _Size) => delete(_Ptr);
 
-    internal static unsafe TreeMap._Node* AllocateTreeNodes(TreeAllocator* a, uint _Count) => cbd(_Count, 0);
+    internal static unsafe TreeMap._Node* AllocateTreeNodes(TreeAllocator* a, uint _Count) => AllocateTreeMapNodeArray(_Count, 0);
 
     internal static unsafe TreeIterator2* InitTreeIterator(TreeIterator2* ptrdiff, TreeMap._Node* _Pnode, NodeAllocator2* _Plist) {
         *(int*)ptrdiff = (int)_Pnode;
@@ -533,7 +533,7 @@ internal partial class Module1 {
 
     internal static unsafe ListMap* InitListMap(ListMap* a, ListComparator* _Al) => a;
 
-    internal static unsafe ListMap._Node* AllocateListNodes(ListAllocator* a, uint _Count) => cbh(_Count, 0);
+    internal static unsafe ListMap._Node* AllocateListNodes(ListAllocator* a, uint _Count) => AllocateListMapNodeArray(_Count, 0);
 
     internal static unsafe SetIteratorB* InitSetIteratorB(SetIteratorB* ptrdiff, ListMap._Node* _Pnode, ListComparatorB* _Plist) {
         *(int*)ptrdiff = (int)_Pnode;
@@ -561,7 +561,7 @@ internal partial class Module1 {
 
     internal static unsafe void FreeWideString(SetRangeTraits* _Al, WideString* _Ptr, uint _Size) => delete(_Ptr);
 
-    internal static unsafe WideString* AllocateWideBuffer(SetRangeTraits* a, uint _Count) => cbn(_Count, 0);
+    internal static unsafe WideString* AllocateWideBuffer(SetRangeTraits* a, uint _Count) => AllocateWideStringArray(_Count, 0);
 
     internal static unsafe void FreeWideStringArray(NodeArray* a, WideString** _Ptr, uint _Size) => delete(_Ptr);
 
@@ -588,7 +588,7 @@ internal partial class Module1 {
     internal static unsafe NodeIteratorRange* CopyNodeIteratorRange(NodeIteratorRange* a, NodeIteratorRange* _P) {
         *(int*)a = 0;
         *(int*)((nint)a + 4) = 0;
-        bic((std._Iterator_base12*)a, (std._Iterator_base12*)_P);
+        CopyIteratorBase((std._Iterator_base12*)a, (std._Iterator_base12*)_P);
         *(int*)((nint)a + 8) = *(int*)((nint)_P + 8);
         return a;
     }
@@ -597,7 +597,7 @@ internal partial class Module1 {
     internal static unsafe ConstIteratorRange* CopyConstRange(ConstIteratorRange* a, ConstIteratorRange* _P) {
         *(int*)a = 0;
         *(int*)((nint)a + 4) = 0;
-        bic((std._Iterator_base12*)a, (std._Iterator_base12*)_P);
+        CopyIteratorBase((std._Iterator_base12*)a, (std._Iterator_base12*)_P);
         *(int*)((nint)a + 8) = *(int*)((nint)_P + 8);
         return a;
     }
@@ -628,13 +628,13 @@ internal partial class Module1 {
 
     internal static unsafe uint VectorCoreMaxSize(VectorCore* a) => 153391689u;
 
-    internal static unsafe WideString** AllocateNodeArray(NodeArray* a, uint _Count) => cbq(_Count, 0);
+    internal static unsafe WideString** AllocateNodeArray(NodeArray* a, uint _Count) => AllocateWideStringPointerArray(_Count, 0);
 
     internal static unsafe uint SizeTraitsMaxSize(SizeTraits* a) => 119304647u;
 
     internal static unsafe CMimeParserErrorEx* SetNodeValue(SetTree._Node* _Pnode) => (CMimeParserErrorEx*)((nint)_Pnode + 8);
 
-    internal static unsafe SetTree._Node* AllocateSetNodes(SetAllocator* a, uint _Count) => cbr(_Count, 0);
+    internal static unsafe SetTree._Node* AllocateSetNodes(SetAllocator* a, uint _Count) => AllocateSetTreeNodeArray(_Count, 0);
 
     internal static unsafe sbyte* HashNodeKeyPointer(HashNodeMap._Node* _Pnode) => (sbyte*)((nint)_Pnode + 68);
 
@@ -643,7 +643,7 @@ internal partial class Module1 {
         return a;
     }
 
-    internal static unsafe HashNodeMap._Node* AllocateHashNodes(HashAllocatorC* a, uint _Count) => cbw(_Count, 0);
+    internal static unsafe HashNodeMap._Node* AllocateHashNodes(HashAllocatorC* a, uint _Count) => AllocateHashNodeArray(_Count, 0);
 
     internal static unsafe LinkedIterator* InitLinkedIterator(LinkedIterator* ptrdiff, SetTree._Node* _Pnode, SetComparator* _Plist) {
         *(int*)ptrdiff = (int)_Pnode;
@@ -655,7 +655,7 @@ internal partial class Module1 {
         return a;
     }
 
-    internal static unsafe std._Container_proxy* AllocateContainerProxy(ProxyAllocator* a, uint _Count) => cbx(_Count, 0);
+    internal static unsafe std._Container_proxy* AllocateContainerProxy(ProxyAllocator* a, uint _Count) => AllocateContainerProxyArray(_Count, 0);
 
     internal static unsafe uint ComparatorMaxSize(ComparatorBase* _0) => 1073741823u;
 
@@ -730,7 +730,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe PairArgs* InitPairArgs(PairArgs* ptrdiff, WideString* _Val1, WideString* _Val2) {
-        ccv((PairArgsBase*)ptrdiff, _Val1, _Val2);
+        ConstructPairArgs((PairArgsBase*)ptrdiff, _Val1, _Val2);
         return ptrdiff;
     }
 
@@ -738,7 +738,7 @@ internal partial class Module1 {
     /// Builds the node from _Val first, then inserts it, with the result written into _P.
     /// </summary>
     internal static unsafe PairResult* InsertHashPair(HashTable* a, PairResult* _P, PairArgs* _Val) {
-        cci(a, _P, ccx((HashAllocator*)a, _Val), false);
+        InsertHashNode(a, _P, BuyHashNode((HashAllocator*)a, _Val), false);
         return _P;
     }
 

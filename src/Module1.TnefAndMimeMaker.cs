@@ -329,7 +329,7 @@ internal partial class Module1
 
     internal static unsafe void WriteBufferText(CMimeBufferOutput* output, sbyte* pText)
     {
-        crh(output, pText);
+        AppendOutputText(output, pText);
     }
 
     internal static unsafe void ResetCharset(CMimeMaker.CCharset* charset)
@@ -352,7 +352,7 @@ internal partial class Module1
 
     internal static unsafe void SetCharsetName(CMimeMaker* maker, char* charset)
     {
-        crl((CMimeMaker.CCharset*)maker, charset);
+        AssignCharsetName((CMimeMaker.CCharset*)maker, charset);
     }
 
     internal static unsafe void* DestroyMaker(CMimeMaker* maker, uint flags)
@@ -377,7 +377,7 @@ internal partial class Module1
 
     internal static unsafe void ClearEntries(ElementLimit* self)
     {
-        ctj(self);
+        ClearMimeErrorList(self);
     }
 
     internal static unsafe void FreeBufferHolder(TreeAllocList* self)
@@ -398,7 +398,7 @@ internal partial class Module1
 
     internal static unsafe void ClearKeySet(KeySetBase* self)
     {
-        ctl(self);
+        ClearRecipientList(self);
     }
 
     internal static unsafe void FreeNodeBuffer(SetAllocList* self)
@@ -419,7 +419,7 @@ internal partial class Module1
 
     internal static unsafe void ClearPairs(PairHolder2* self)
     {
-        cts(self);
+        ClearFieldList(self);
     }
 
     internal static unsafe void FreeHeapBlock(ListAllocList* self)
@@ -440,7 +440,7 @@ internal partial class Module1
 
     internal static unsafe void ClearQueue(QueueHolder* self)
     {
-        ctz(self);
+        ClearFileList(self);
     }
 
     internal static unsafe void FreeRecordBuffer(DequeAllocList* self)
@@ -486,7 +486,7 @@ internal partial class Module1
 
     internal static unsafe SetContainer._Node* AllocateListNodes(ListAllocator2* self, uint _Count)
     {
-        return cuy(_Count, 0);
+        return AllocateSetContainerNodeArray(_Count, 0);
     }
 
     internal static unsafe ListContainer._Node** GetMapNodeNext(ListContainer._Node* _Pnode)
@@ -506,7 +506,7 @@ internal partial class Module1
 
     internal static unsafe ListContainer._Node* AllocateMapNodes(MapAllocator* self, uint _Count)
     {
-        return cvd(_Count, 0);
+        return AllocateListContainerNodeArray(_Count, 0);
     }
 
     internal static unsafe DequeContainer._Node** GetSetNodeNext(DequeContainer._Node* _Pnode)
@@ -526,7 +526,7 @@ internal partial class Module1
 
     internal static unsafe DequeContainer._Node* AllocateSetNodes(SetAllocator2* self, uint _Count)
     {
-        return cvi(_Count, 0);
+        return AllocateDequeContainerNodeArray(_Count, 0);
     }
 
     internal static unsafe CMimeError* GetErrorCode(FastIterator* iterator)
@@ -581,13 +581,13 @@ internal partial class Module1
 
     internal static unsafe NodeHeader* ConstructStringFromRange(NodeHeader* self, char** _Val1, char** _Val2)
     {
-        cvr((NodeHeaderBase*)self, _Val1, _Val2);
+        ConstructWidePairFromChars((NodeHeaderBase*)self, _Val1, _Val2);
         return self;
     }
 
     internal static unsafe PairResult* ConstructStringFromValue(HashTable* self, PairResult* result, NodeHeader* _Val)
     {
-        cci((HashTable*)self, result, cvt((HashAllocator*)self, _Val), false);
+        InsertHashNode((HashTable*)self, result, BuyHashNodeCopy((HashAllocator*)self, _Val), false);
         return result;
     }
 
@@ -612,7 +612,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyRecipientNode(ListAllocator2* _Alval, SetContainer._Node* _Pdest)
     {
-        crs((Recipient*)((byte*)_Pdest + 8));
+        DestroyRecipientRecord((Recipient*)((byte*)_Pdest + 8));
     }
 
     internal static unsafe Recipient* ForwardRecipient(Recipient* _Val)
@@ -630,7 +630,7 @@ internal partial class Module1
         {
             if (_Pdest != null)
             {
-                crr(_Pdest, _Src);
+                CopyRecipientRecord(_Pdest, _Src);
             }
             constructed = true;
         }
@@ -650,7 +650,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyFieldNode(MapAllocator* _Alval, ListContainer._Node* _Pdest)
     {
-        cru((_FIELD*)((byte*)_Pdest + 8));
+        DestroyFieldRecord((_FIELD*)((byte*)_Pdest + 8));
     }
 
     internal static unsafe _FIELD* ForwardField(_FIELD* _Val)
@@ -668,7 +668,7 @@ internal partial class Module1
         {
             if (_Pdest != null)
             {
-                crt(_Pdest, _Src);
+                CopyFieldRecord(_Pdest, _Src);
             }
             constructed = true;
         }
@@ -688,7 +688,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyFileNode(SetAllocator2* _Alval, DequeContainer._Node* _Pdest)
     {
-        crv((_FILE*)((byte*)_Pdest + 8));
+        DestroyFileRecord((_FILE*)((byte*)_Pdest + 8));
     }
 
     internal static unsafe _FILE* ForwardFile(_FILE* _Val)
@@ -706,7 +706,7 @@ internal partial class Module1
         {
             if (_Pdest != null)
             {
-                cqx(_Pdest, _Src);
+                CopyFileRecord(_Pdest, _Src);
             }
             constructed = true;
         }
@@ -748,7 +748,7 @@ internal partial class Module1
         {
             if (_Ptr != null)
             {
-                crr(_Ptr, _Val);
+                CopyRecipientRecord(_Ptr, _Val);
             }
             constructed = true;
         }
@@ -763,7 +763,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyRecipientNodeQg(ListAllocator2* self, SetContainer._Node* _Ptr)
     {
-        crs((Recipient*)((byte*)_Ptr + 8));
+        DestroyRecipientRecord((Recipient*)((byte*)_Ptr + 8));
     }
 
     internal static unsafe void ConstructFieldAtPtr(BaseAllocator* self, _FIELD* _Ptr, _FIELD* _Val)
@@ -776,7 +776,7 @@ internal partial class Module1
         {
             if (_Ptr != null)
             {
-                crt(_Ptr, _Val);
+                CopyFieldRecord(_Ptr, _Val);
             }
             constructed = true;
         }
@@ -791,7 +791,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyFieldNodeQh(MapAllocator* self, ListContainer._Node* _Ptr)
     {
-        cru((_FIELD*)((byte*)_Ptr + 8));
+        DestroyFieldRecord((_FIELD*)((byte*)_Ptr + 8));
     }
 
     internal static unsafe void ConstructFileAtPtr(FacadeBase* self, _FILE* _Ptr, _FILE* _Val)
@@ -804,7 +804,7 @@ internal partial class Module1
         {
             if (_Ptr != null)
             {
-                cqx(_Ptr, _Val);
+                CopyFileRecord(_Ptr, _Val);
             }
             constructed = true;
         }
@@ -819,7 +819,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyFileNodeQi(SetAllocator2* self, DequeContainer._Node* _Ptr)
     {
-        crv((_FILE*)((byte*)_Ptr + 8));
+        DestroyFileRecord((_FILE*)((byte*)_Ptr + 8));
     }
 
     internal static unsafe char** ForwardCharPointer(char** _Arg)
@@ -871,7 +871,7 @@ internal partial class Module1
         {
             if (_Ptr != null)
             {
-                crr(_Ptr, _Val);
+                CopyRecipientRecord(_Ptr, _Val);
             }
             constructed = true;
         }
@@ -886,7 +886,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyRecipientHead(SetContainer._Node* _Ptr)
     {
-        crs((Recipient*)((byte*)_Ptr + 8));
+        DestroyRecipientRecord((Recipient*)((byte*)_Ptr + 8));
     }
 
     internal static unsafe void ConstructFieldDefault(_FIELD* _Ptr, _FIELD* _Val)
@@ -899,7 +899,7 @@ internal partial class Module1
         {
             if (_Ptr != null)
             {
-                crt(_Ptr, _Val);
+                CopyFieldRecord(_Ptr, _Val);
             }
             constructed = true;
         }
@@ -914,7 +914,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyFieldHead(ListContainer._Node* _Ptr)
     {
-        cru((_FIELD*)((byte*)_Ptr + 8));
+        DestroyFieldRecord((_FIELD*)((byte*)_Ptr + 8));
     }
 
     internal static unsafe void ConstructFileDefault(_FILE* _Ptr, _FILE* _Val)
@@ -927,7 +927,7 @@ internal partial class Module1
         {
             if (_Ptr != null)
             {
-                cqx(_Ptr, _Val);
+                CopyFileRecord(_Ptr, _Val);
             }
             constructed = true;
         }
@@ -942,7 +942,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyFileHead(DequeContainer._Node* _Ptr)
     {
-        crv((_FILE*)((byte*)_Ptr + 8));
+        DestroyFileRecord((_FILE*)((byte*)_Ptr + 8));
     }
 
     internal static unsafe void* DestroyNodeGu(TreeContainer._Node* node, uint flags)
@@ -966,7 +966,7 @@ internal partial class Module1
 
     internal static unsafe void* DestroyRecipientNodeDelete(SetContainer._Node* node, uint flags)
     {
-        crs((Recipient*)((byte*)node + 8));
+        DestroyRecipientRecord((Recipient*)((byte*)node + 8));
         if ((flags & 1U) != 0)
         {
             delete(node);
@@ -976,7 +976,7 @@ internal partial class Module1
 
     internal static unsafe void* DestroyFieldNodeDelete(ListContainer._Node* node, uint flags)
     {
-        cru((_FIELD*)((byte*)node + 8));
+        DestroyFieldRecord((_FIELD*)((byte*)node + 8));
         if ((flags & 1U) != 0)
         {
             delete(node);
@@ -986,7 +986,7 @@ internal partial class Module1
 
     internal static unsafe void* DestroyFileNodeDelete(DequeContainer._Node* node, uint flags)
     {
-        crv((_FILE*)((byte*)node + 8));
+        DestroyFileRecord((_FILE*)((byte*)node + 8));
         if ((flags & 1U) != 0)
         {
             delete(node);
@@ -1010,17 +1010,17 @@ internal partial class Module1
 
     internal static unsafe void DestroyRecipientAt(SetContainer._Node* node)
     {
-        crs((Recipient*)((byte*)node + 8));
+        DestroyRecipientRecord((Recipient*)((byte*)node + 8));
     }
 
     internal static unsafe void DestroyFieldAt(ListContainer._Node* node)
     {
-        cru((_FIELD*)((byte*)node + 8));
+        DestroyFieldRecord((_FIELD*)((byte*)node + 8));
     }
 
     internal static unsafe void DestroyFileAt(DequeContainer._Node* node)
     {
-        crv((_FILE*)((byte*)node + 8));
+        DestroyFileRecord((_FILE*)((byte*)node + 8));
     }
 
     internal static unsafe void ConstructStringRange(HashComparator* _Alval, NodeHeader* _Pdest, NodeHeader* _Src)
@@ -1031,7 +1031,7 @@ internal partial class Module1
         {
             if (_Pdest != null)
             {
-                cwp((NodeHeaderBase*)_Pdest, (WideString*)_Src, (WideString*)((byte*)_Src + 28));
+                ConstructWidePair((NodeHeaderBase*)_Pdest, (WideString*)_Src, (WideString*)((byte*)_Src + 28));
             }
             constructed = true;
         }
@@ -1052,7 +1052,7 @@ internal partial class Module1
         {
             if (_Ptr != null)
             {
-                cwp((NodeHeaderBase*)_Ptr, (WideString*)_Val, (WideString*)((byte*)_Val + 28));
+                ConstructWidePair((NodeHeaderBase*)_Ptr, (WideString*)_Val, (WideString*)((byte*)_Val + 28));
             }
             constructed = true;
         }
@@ -1067,7 +1067,7 @@ internal partial class Module1
 
     internal static unsafe NodeHeader* AssignStringValue(NodeHeader* self, NodeHeader* _Right)
     {
-        cwp((NodeHeaderBase*)self, (WideString*)_Right, (WideString*)((byte*)_Right + 28));
+        ConstructWidePair((NodeHeaderBase*)self, (WideString*)_Right, (WideString*)((byte*)_Right + 28));
         return self;
     }
 

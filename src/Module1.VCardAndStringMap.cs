@@ -22,18 +22,18 @@ internal partial class Module1
     internal unsafe static void ConvAllocMemory(char** ppBuff, int nLength, char* pszFixedBuffer, int nFixedBufferLength)
     {
         // A null buffer pointer, a negative length and a null fixed buffer each pass the same
-        // HRESULT to clj.
+        // HRESULT to AtlThrow.
         if (ppBuff == null)
         {
-            clj(-2147024809);
+            AtlThrow(-2147024809);
         }
         if (nLength < 0)
         {
-            clj(-2147024809);
+            AtlThrow(-2147024809);
         }
         if (pszFixedBuffer == null)
         {
-            clj(-2147024809);
+            AtlThrow(-2147024809);
         }
         uint ptr = (uint)(*((int*)ppBuff));
         void* pVoid = (void*)ptr;
@@ -58,7 +58,7 @@ internal partial class Module1
             char* pChar = (char*)_recalloc(pVoid, (uint)nLength, 2);
             if (pChar == null)
             {
-                clj(-2147024882);
+                AtlThrow(-2147024882);
             }
             *((int*)ppBuff) = (int)pChar;
         }
@@ -66,7 +66,7 @@ internal partial class Module1
         // own.
         if ((int)(*((int*)ppBuff)) == 0)
         {
-            clj(-2147024882);
+            AtlThrow(-2147024882);
         }
     }
 
@@ -306,7 +306,7 @@ internal partial class Module1
 
     internal unsafe static AllocatorBase._Node* AllocateRecipientNode(AllocatorAdapter* a, uint _Count)
     {
-        return clg(_Count, 0);
+        return AllocateRecipientNodeArray(_Count, 0);
     }
 
     internal unsafe static TRecipientEx* ForwardRecipient(TRecipientEx* _Val)
@@ -347,7 +347,7 @@ internal partial class Module1
         uint last;
         uint last1 = GetLastError();
         last = ((int)last1 > 0 ? last1 & 65535 | 2147942400 : last1);
-        clj((int)last);
+        AtlThrow((int)last);
     }
 
     internal static uint GetConversionCodePage()
@@ -455,15 +455,15 @@ internal partial class Module1
     {
         if (ppBuff == null)
         {
-            clj(-2147024809);
+            AtlThrow(-2147024809);
         }
         if (nLength < 0)
         {
-            clj(-2147024809);
+            AtlThrow(-2147024809);
         }
         if (pszFixedBuffer == null)
         {
-            clj(-2147024809);
+            AtlThrow(-2147024809);
         }
         uint* numPointer = (uint*)(*((int*)ppBuff));
         if ((numPointer != pszFixedBuffer ? false : true))
@@ -487,13 +487,13 @@ internal partial class Module1
             void* pVoid = (void*)_recalloc((void*)((uint*)numPointer), (uint)nLength, 1);
             if (pVoid == null)
             {
-                clj(-2147024882);
+                AtlThrow(-2147024882);
             }
             *((int*)ppBuff) = (int)pVoid;
         }
         if ((int)(*((int*)ppBuff)) == 0)
         {
-            clj(-2147024882);
+            AtlThrow(-2147024882);
         }
     }
 
@@ -533,12 +533,12 @@ internal partial class Module1
 
     internal unsafe static void DestroyMapBase(std.MapBase* a)
     {
-        cnp((std.TreeMap2*)a);
+        DestroyStringMapTree((std.TreeMap2*)a);
     }
 
     internal unsafe static void DestroyStringMap(std.StringMap* a)
     {
-        cql((std.TreeValueBase*)a);
+        DestroyTreeValue((std.TreeValueBase*)a);
     }
 
     #endregion
@@ -643,7 +643,7 @@ internal partial class Module1
             while (num != 0);
         }
         uint num2 = (uint)((int)sByte - (int)_Ptr);
-        return cnl(a, _Ptr, _Off, num2);
+        return FindNarrowBuffer(a, _Ptr, _Off, num2);
     }
 
     internal unsafe static uint FindLiteralLast(NarrowString* a, sbyte* _Ptr, uint _Off)
@@ -660,7 +660,7 @@ internal partial class Module1
             while (num != 0);
         }
         uint num2 = (uint)((int)sByte - (int)_Ptr);
-        return cnm(a, _Ptr, _Off, num2);
+        return FindLastNarrowBuffer(a, _Ptr, _Off, num2);
     }
 
     internal unsafe static TreeIterator3* GetMapEnd(std.TreeMap2* a, TreeIterator3* b)
@@ -681,27 +681,27 @@ internal partial class Module1
 
     /// <summary>
     /// The target is first put in the empty inline state (capacity 15, size 0, terminator) before
-    /// bmh runs.
+    /// AppendNarrowSubstring runs.
     /// </summary>
     internal unsafe static NarrowString* InitNarrowSubstring(NarrowString* a, NarrowString* _Right, uint _Roff, uint _Count, std.IndexLimit* _Al)
     {
         *(int*)((int)a + 20) = 15;
         *(int*)((int)a + 16) = 0;
         *((sbyte*)a) = 0;
-        bmh(a, _Right, _Roff, _Count);
+        AppendNarrowSubstring(a, _Right, _Roff, _Count);
         return a;
     }
 
     internal unsafe static TreeIterator3* LowerBound(std.TreeMap2* a, TreeIterator3* b, NarrowString* _Keyval)
     {
-        *((int*)b) = (int)com(a, _Keyval);
+        *((int*)b) = (int)FindLowerBoundNode(a, _Keyval);
         return b;
     }
 
     /// <summary>
     /// Recurses into right subtrees and walks left ones in the loop, so recursion depth follows the
     /// tree's height, not its node count. A nonzero byte at offset 69 marks the head sentinel,
-    /// which ends both descents. Each node's value is passed to cql before the node is deleted.
+    /// which ends both descents. Each node's value is passed to DestroyTreeValue before the node is deleted.
     /// </summary>
     internal unsafe static void EraseSubtree(std.TreeMap2* a, std.op._Node* _Rootnode)
     {
@@ -713,7 +713,7 @@ internal partial class Module1
                 EraseSubtree(a, (std.op._Node*)(*(int*)((int)_Pnode + 8)));
                 _Pnode = (std.op._Node*)(*((int*)_Pnode));
                 TreeNodeValue* ok = (TreeNodeValue*)((int)_Rootnode + 12);
-                cql((std.TreeValueBase*)ok);
+                DestroyTreeValue((std.TreeValueBase*)ok);
                 delete((void*)_Rootnode);
                 _Rootnode = _Pnode;
             }
@@ -858,7 +858,7 @@ internal partial class Module1
 
     internal unsafe static std.op._Node* AllocateTreeNode(TreeNodeAllocator* a, uint _Count)
     {
-        return cpo(_Count, 0);
+        return AllocateStringMapNodeArray(_Count, 0);
     }
 
     internal unsafe static std.ConstTreeIterator* InitConstIterator(std.ConstTreeIterator* a, std.op._Node* _Pnode, TreeHeaderAllocator* _Plist)
@@ -874,25 +874,25 @@ internal partial class Module1
 
     internal unsafe static TreeIterator3* IncrementIterator(TreeIterator3* a)
     {
-        cpf((TreeNodeCursor*)a);
+        IncrementTreeCursor((TreeNodeCursor*)a);
         return a;
     }
 
     internal unsafe static StringMap* InitStringMap(StringMap* a, MapKeyRef* _Val1, MapValueRef* _Val2)
     {
-        cqb((std.StringMapBase*)a, _Val1, _Val2);
+        MoveNarrowPair((std.StringMapBase*)a, _Val1, _Val2);
         return a;
     }
 
     internal unsafe static StringMapCopy* InsertStringMap(std.TreeMap2* a, StringMapCopy* b, StringMap* _Val)
     {
-        cpp(a, b, cqd((TreeHeaderAllocator*)a, _Val), false);
+        InsertStringMapNode(a, b, BuyStringMapNode((TreeHeaderAllocator*)a, _Val), false);
         return b;
     }
 
     internal unsafe static StringMap* InitStringMap(StringMap* a, NarrowString* _Val1, NarrowString* _Val2)
     {
-        cqf((std.StringMapBase*)a, _Val1, _Val2);
+        ConstructNarrowPair((std.StringMapBase*)a, _Val1, _Val2);
         return a;
     }
 
@@ -903,7 +903,7 @@ internal partial class Module1
 
     internal unsafe static void DestroyNodeValue(TreeAllocator2* _Alval, TreeNodeValue* _Pdest)
     {
-        cql((std.TreeValueBase*)_Pdest);
+        DestroyTreeValue((std.TreeValueBase*)_Pdest);
     }
 
     internal unsafe static NarrowString* GetValueKey(TreeNodeValue* _Val)
@@ -926,12 +926,12 @@ internal partial class Module1
 
     internal unsafe static void ReleaseNodeValue(TreeAllocator2* a, TreeNodeValue* _Ptr)
     {
-        cql((std.TreeValueBase*)_Ptr);
+        DestroyTreeValue((std.TreeValueBase*)_Ptr);
     }
 
     internal unsafe static ConstTreeIterator* DecrementIterator(ConstTreeIterator* a)
     {
-        cpy((TreeNodeCursor*)a);
+        DecrementTreeCursor((TreeNodeCursor*)a);
         return a;
     }
 
@@ -942,7 +942,7 @@ internal partial class Module1
 
     internal unsafe static TreeIterator3* DecrementIterator(TreeIterator3* a)
     {
-        cpy((TreeNodeCursor*)a);
+        DecrementTreeCursor((TreeNodeCursor*)a);
         return a;
     }
 
@@ -973,7 +973,7 @@ internal partial class Module1
 
     internal unsafe static void DestroyNodeValueItem(TreeNodeValue* _Ptr)
     {
-        cql((std.TreeValueBase*)_Ptr);
+        DestroyTreeValue((std.TreeValueBase*)_Ptr);
     }
 
     internal unsafe static ConstTreeIterator* ForwardConstIterator(ConstTreeIterator* _Arg)
@@ -982,11 +982,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Bit 0 of b also frees the value's memory after cql. The pointer is returned in both cases.
+    /// Bit 0 of b also frees the value's memory after DestroyTreeValue. The pointer is returned in both cases.
     /// </summary>
     internal unsafe static void* DeleteNodeValue(TreeNodeValue* a, uint b)
     {
-        cql((std.TreeValueBase*)a);
+        DestroyTreeValue((std.TreeValueBase*)a);
         if ((b & 1) != 0)
         {
             delete((void*)a);
@@ -996,11 +996,11 @@ internal partial class Module1
 
     internal unsafe static void DisposeNodeValue(TreeNodeValue* a)
     {
-        cql((std.TreeValueBase*)a);
+        DestroyTreeValue((std.TreeValueBase*)a);
     }
 
     /// <summary>
-    /// Same rule as ConstructAttachment: the destination is released in finally only when cqr does
+    /// Same rule as ConstructAttachment: the destination is released in finally only when CopyNarrowPair does
     /// not complete.
     /// </summary>
     internal unsafe static void ConstructNodeValue(TreeAllocator2* _Alval, TreeNodeValue* _Pdest, StringMap* _Src)
@@ -1015,7 +1015,7 @@ internal partial class Module1
                 flag = true;
                 return;
             }
-            cqr(_Pdest, _Src);
+            CopyNarrowPair(_Pdest, _Src);
             flag = true;
         }
         finally
@@ -1044,7 +1044,7 @@ internal partial class Module1
                 flag = true;
                 return;
             }
-            cqr(_Ptr, _Val);
+            CopyNarrowPair(_Ptr, _Val);
             flag = true;
         }
         finally

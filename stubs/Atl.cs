@@ -21,7 +21,7 @@ internal partial class Module1
     /// <summary>
     /// ATL's throw of a failed HRESULT.
     /// </summary>
-    internal static void clj(int hr)
+    internal static void AtlThrow(int hr)
     {
         throw Marshal.GetExceptionForHR(hr);
     }

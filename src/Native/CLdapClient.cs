@@ -15,7 +15,7 @@ internal partial class Module1
     /// <summary>
     /// Constructs the client in the block that McLdapClient allocated: no session is open yet.
     /// </summary>
-    internal static unsafe CLdapClient* bgk(CLdapClient* a)
+    internal static unsafe CLdapClient* ConstructLdapClient(CLdapClient* a)
     {
         a->session_ = null;
         return a;
@@ -25,7 +25,7 @@ internal partial class Module1
     /// Ends the open session, if there is one, and forgets it. A null client (failed allocation)
     /// does nothing.
     /// </summary>
-    internal static unsafe void bgo(CLdapClient* a)
+    internal static unsafe void DestroyLdapClient(CLdapClient* a)
     {
         if (a != null && a->session_ != null)
         {
@@ -49,7 +49,7 @@ namespace TORVINIA.MailCarrier.AuxNet
             CLdapClient* client = _ldap;
             if (client != null)
             {
-                Module1.bgo(client);
+                Module1.DestroyLdapClient(client);
                 Module1.delete(client);
                 _ldap = null;
             }

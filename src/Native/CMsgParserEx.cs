@@ -114,7 +114,7 @@ internal unsafe struct CMsgParserEx
     {
         fixed (WideString* name = &nameFrom_)
         {
-            return Module1.bmp(name);
+            return Module1.WideStringData(name);
         }
     }
 
@@ -122,7 +122,7 @@ internal unsafe struct CMsgParserEx
     {
         fixed (WideString* address = &addrFrom_)
         {
-            return Module1.bmp(address);
+            return Module1.WideStringData(address);
         }
     }
 

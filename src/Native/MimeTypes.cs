@@ -101,12 +101,12 @@ internal partial class Module1
     internal static unsafe CMimeFieldAttrEx* FindAttribute(CMimeFieldEx* a, WideString* AttrName)
     {
         ListNode* head = *(ListNode**)((byte*)a + 56);
-        string name = new string(bmp(AttrName), 0, (int)StringSize(AttrName));
+        string name = new string(WideStringData(AttrName), 0, (int)StringSize(AttrName));
         for (ListNode* node = head == null ? null : head->Next; node != head; node = node->Next)
         {
             CMimeFieldAttrEx* attr = *(CMimeFieldAttrEx**)(node + 1);
             WideString* attrName = (WideString*)attr;
-            if (string.Equals(new string(bmp(attrName), 0, (int)StringSize(attrName)), name, StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(new string(WideStringData(attrName), 0, (int)StringSize(attrName)), name, StringComparison.OrdinalIgnoreCase))
             {
                 return attr;
             }
@@ -135,12 +135,12 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void crh(CMimeBufferOutput* a, sbyte* pText)
+    internal static unsafe void AppendOutputText(CMimeBufferOutput* a, sbyte* pText)
     {
         AppendNarrowLiteral((NarrowString*)((byte*)a + 12), pText);
     }
 
-    internal static unsafe void crl(CMimeMaker.CCharset* a, char* Charset)
+    internal static unsafe void AssignCharsetName(CMimeMaker.CCharset* a, char* Charset)
     {
         AssignWideLiteralResult((WideString*)a, Charset);
     }

@@ -33,10 +33,10 @@ internal struct _FILE { }
 
 internal partial class Module1
 {
-    internal static unsafe void crr(Recipient* a, Recipient* _Right) => CopyWideStrings(a, _Right, 2);
-    internal static unsafe void crs(Recipient* a) => ReleaseWideStrings(a, 2);
-    internal static unsafe void crt(_FIELD* a, _FIELD* _Right) => CopyWideStrings(a, _Right, 2);
-    internal static unsafe void cru(_FIELD* a) => ReleaseWideStrings(a, 2);
-    internal static unsafe void cqx(_FILE* a, _FILE* _Right) => CopyWideStrings(a, _Right, 4);
-    internal static unsafe void crv(_FILE* a) => ReleaseWideStrings(a, 4);
+    internal static unsafe void CopyRecipientRecord(Recipient* a, Recipient* _Right) => CopyWideStrings(a, _Right, 2);
+    internal static unsafe void DestroyRecipientRecord(Recipient* a) => ReleaseWideStrings(a, 2);
+    internal static unsafe void CopyFieldRecord(_FIELD* a, _FIELD* _Right) => CopyWideStrings(a, _Right, 2);
+    internal static unsafe void DestroyFieldRecord(_FIELD* a) => ReleaseWideStrings(a, 2);
+    internal static unsafe void CopyFileRecord(_FILE* a, _FILE* _Right) => CopyWideStrings(a, _Right, 4);
+    internal static unsafe void DestroyFileRecord(_FILE* a) => ReleaseWideStrings(a, 4);
 }

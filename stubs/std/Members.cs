@@ -66,18 +66,18 @@ internal partial class Module1
     internal static unsafe TreeContainer._Node* AllocateNodeArray(uint _Count, TreeContainer._Node* _Ptr) => AllocateArray<TreeContainer._Node>(_Count);
     internal static unsafe AttachmentListNodes._Node* AllocateAttachmentNodeArray(uint _Count, AttachmentListNodes._Node* _Ptr) => AllocateArray<AttachmentListNodes._Node>(_Count);
     internal static unsafe TextListNodes._Node* AllocateTextNodeArray(uint _Count, TextListNodes._Node* _Ptr) => AllocateArray<TextListNodes._Node>(_Count);
-    internal static unsafe TreeMap._Node* cbd(uint _Count, nint _Ptr) => AllocateArray<TreeMap._Node>(_Count);
-    internal static unsafe ListMap._Node* cbh(uint _Count, nint _Ptr) => AllocateArray<ListMap._Node>(_Count);
-    internal static unsafe WideString* cbn(uint _Count, nint _Ptr) => AllocateArray<WideString>(_Count);
-    internal static unsafe WideString** cbq(uint _Count, nint _Ptr) => (WideString**)AllocateElements(_Count, (uint)sizeof(void*));
-    internal static unsafe SetTree._Node* cbr(uint _Count, nint _Ptr) => AllocateArray<SetTree._Node>(_Count);
-    internal static unsafe HashNodeMap._Node* cbw(uint _Count, nint _Ptr) => AllocateArray<HashNodeMap._Node>(_Count);
-    internal static unsafe _Container_proxy* cbx(uint _Count, nint _Ptr) => (_Container_proxy*)AllocateElements(_Count, (uint)(2 * sizeof(void*)));
-    internal static unsafe AllocatorBase._Node* clg(uint _Count, nint _Ptr) => AllocateArray<AllocatorBase._Node>(_Count);
-    internal static unsafe op._Node* cpo(uint _Count, nint _Ptr) => AllocateArray<op._Node>(_Count);
-    internal static unsafe SetContainer._Node* cuy(uint _Count, nint _Ptr) => AllocateArray<SetContainer._Node>(_Count);
-    internal static unsafe ListContainer._Node* cvd(uint _Count, nint _Ptr) => AllocateArray<ListContainer._Node>(_Count);
-    internal static unsafe DequeContainer._Node* cvi(uint _Count, nint _Ptr) => AllocateArray<DequeContainer._Node>(_Count);
+    internal static unsafe TreeMap._Node* AllocateTreeMapNodeArray(uint _Count, nint _Ptr) => AllocateArray<TreeMap._Node>(_Count);
+    internal static unsafe ListMap._Node* AllocateListMapNodeArray(uint _Count, nint _Ptr) => AllocateArray<ListMap._Node>(_Count);
+    internal static unsafe WideString* AllocateWideStringArray(uint _Count, nint _Ptr) => AllocateArray<WideString>(_Count);
+    internal static unsafe WideString** AllocateWideStringPointerArray(uint _Count, nint _Ptr) => (WideString**)AllocateElements(_Count, (uint)sizeof(void*));
+    internal static unsafe SetTree._Node* AllocateSetTreeNodeArray(uint _Count, nint _Ptr) => AllocateArray<SetTree._Node>(_Count);
+    internal static unsafe HashNodeMap._Node* AllocateHashNodeArray(uint _Count, nint _Ptr) => AllocateArray<HashNodeMap._Node>(_Count);
+    internal static unsafe _Container_proxy* AllocateContainerProxyArray(uint _Count, nint _Ptr) => (_Container_proxy*)AllocateElements(_Count, (uint)(2 * sizeof(void*)));
+    internal static unsafe AllocatorBase._Node* AllocateRecipientNodeArray(uint _Count, nint _Ptr) => AllocateArray<AllocatorBase._Node>(_Count);
+    internal static unsafe op._Node* AllocateStringMapNodeArray(uint _Count, nint _Ptr) => AllocateArray<op._Node>(_Count);
+    internal static unsafe SetContainer._Node* AllocateSetContainerNodeArray(uint _Count, nint _Ptr) => AllocateArray<SetContainer._Node>(_Count);
+    internal static unsafe ListContainer._Node* AllocateListContainerNodeArray(uint _Count, nint _Ptr) => AllocateArray<ListContainer._Node>(_Count);
+    internal static unsafe DequeContainer._Node* AllocateDequeContainerNodeArray(uint _Count, nint _Ptr) => AllocateArray<DequeContainer._Node>(_Count);
 
     /// <summary>
     /// Puts a string into the empty inline state (no buffer to release).
@@ -120,19 +120,19 @@ internal partial class Module1
 
     internal static unsafe void ConstructContainerHead(ContainerHeadB* a) => *(void**)a = null;
 
-    internal static unsafe void bic(_Iterator_base12* a, _Iterator_base12* _Right) => *(void**)a = *(void**)_Right;
+    internal static unsafe void CopyIteratorBase(_Iterator_base12* a, _Iterator_base12* _Right) => *(void**)a = *(void**)_Right;
 
-    internal static unsafe void byu(ContainerHeadB* a) => *(void**)a = null;
+    internal static unsafe void ResetContainerHead(ContainerHeadB* a) => *(void**)a = null;
 
     internal static unsafe void ConstructPair(NodeHeader* _Ptr, PairArgs* _Val) => CopyWideStrings(_Ptr, _Val, 2);
 
-    internal static unsafe void cwp(NodeHeaderBase* a, WideString* _Val1, WideString* _Val2)
+    internal static unsafe void ConstructWidePair(NodeHeaderBase* a, WideString* _Val1, WideString* _Val2)
     {
         CopyWideStrings(a, _Val1, 1);
         CopyWideStrings((WideString*)a + 1, _Val2, 1);
     }
 
-    internal static unsafe void cvr(NodeHeaderBase* a, char** _Val1, char** _Val2)
+    internal static unsafe void ConstructWidePairFromChars(NodeHeaderBase* a, char** _Val1, char** _Val2)
     {
         InitString((WideString*)a, 2);
         InitString((WideString*)a + 1, 2);
@@ -144,15 +144,15 @@ internal partial class Module1
 
     internal static unsafe void DestroyPairArgs(PairArgsBase* a) => ReleaseWideStrings(a, 2);
 
-    internal static unsafe void ccv(PairArgsBase* a, WideString* _Val1, WideString* _Val2) => cwp((NodeHeaderBase*)a, _Val1, _Val2);
+    internal static unsafe void ConstructPairArgs(PairArgsBase* a, WideString* _Val1, WideString* _Val2) => ConstructWidePair((NodeHeaderBase*)a, _Val1, _Val2);
 
-    internal static unsafe void cql(TreeValueBase* a)
+    internal static unsafe void DestroyTreeValue(TreeValueBase* a)
     {
         ReleaseNarrow((NarrowString*)a);
         ReleaseNarrow((NarrowString*)a + 1);
     }
 
-    internal static unsafe void cqf(StringMapBase* a, NarrowString* _Val1, NarrowString* _Val2)
+    internal static unsafe void ConstructNarrowPair(StringMapBase* a, NarrowString* _Val1, NarrowString* _Val2)
     {
         InitString((NarrowString*)a, 1);
         InitString((NarrowString*)a + 1, 1);
@@ -160,12 +160,12 @@ internal partial class Module1
         AssignNarrowSubstring((NarrowString*)a + 1, _Val2, 0, uint.MaxValue);
     }
 
-    internal static unsafe void cqr(TreeNodeValue* a, StringMap* _Val) => cqf((StringMapBase*)a, (NarrowString*)_Val, (NarrowString*)_Val + 1);
+    internal static unsafe void CopyNarrowPair(TreeNodeValue* a, StringMap* _Val) => ConstructNarrowPair((StringMapBase*)a, (NarrowString*)_Val, (NarrowString*)_Val + 1);
 
     /// <summary>
     /// Builds the pair by taking over the two strings the references name.
     /// </summary>
-    internal static unsafe void cqb(StringMapBase* a, MapKeyRef* _Val1, MapValueRef* _Val2)
+    internal static unsafe void MoveNarrowPair(StringMapBase* a, MapKeyRef* _Val1, MapValueRef* _Val2)
     {
         InitString((NarrowString*)a, 1);
         InitString((NarrowString*)a + 1, 1);
@@ -206,21 +206,21 @@ internal partial class Module1
     private static unsafe void DestroyWideValue(byte* value) => WideString.ReleaseBuffer((WideString*)value);
     private static unsafe void DestroyMimeErrorValue(byte* value) => WideString.ReleaseBuffer((WideString*)(value + 4));
     private static unsafe void DestroyParserErrorValue(byte* value) => ClearParserErrorLine((CMimeParserErrorEx*)value);
-    private static unsafe void DestroyRecipientValue(byte* value) => crs((Recipient*)value);
-    private static unsafe void DestroyFieldValue(byte* value) => cru((_FIELD*)value);
-    private static unsafe void DestroyFileValue(byte* value) => crv((_FILE*)value);
+    private static unsafe void DestroyRecipientValue(byte* value) => DestroyRecipientRecord((Recipient*)value);
+    private static unsafe void DestroyFieldValue(byte* value) => DestroyFieldRecord((_FIELD*)value);
+    private static unsafe void DestroyFileValue(byte* value) => DestroyFileRecord((_FILE*)value);
 
     internal static unsafe void TidyTextList(TextList* a) => ClearList(a, &DestroyWideValue, true);
     internal static unsafe void FreeSizeTraitsStorage(SizeTraits* a) => ClearList(a, &DestroyParserErrorValue, true);
-    internal static unsafe void ctj(ElementLimit* a) => ClearList(a, &DestroyMimeErrorValue, false);
-    internal static unsafe void ctl(KeySetBase* a) => ClearList(a, &DestroyRecipientValue, false);
-    internal static unsafe void cts(PairHolder2* a) => ClearList(a, &DestroyFieldValue, false);
-    internal static unsafe void ctz(QueueHolder* a) => ClearList(a, &DestroyFileValue, false);
+    internal static unsafe void ClearMimeErrorList(ElementLimit* a) => ClearList(a, &DestroyMimeErrorValue, false);
+    internal static unsafe void ClearRecipientList(KeySetBase* a) => ClearList(a, &DestroyRecipientValue, false);
+    internal static unsafe void ClearFieldList(PairHolder2* a) => ClearList(a, &DestroyFieldValue, false);
+    internal static unsafe void ClearFileList(QueueHolder* a) => ClearList(a, &DestroyFileValue, false);
 
     /// <summary>
     /// The deque's first string.
     /// </summary>
-    internal static unsafe WideString* bwu(VectorCore* a)
+    internal static unsafe WideString* DequeFront(VectorCore* a)
     {
         DequeCore* deque = (DequeCore*)a;
         return deque->Map[deque->Off % deque->MapSize];
@@ -229,7 +229,7 @@ internal partial class Module1
     /// <summary>
     /// Appends a copy of _Val, one string a block, doubling the block map when it is full.
     /// </summary>
-    internal static unsafe void bwv(VectorCore* a, WideString* _Val)
+    internal static unsafe void DequePushBack(VectorCore* a, WideString* _Val)
     {
         DequeCore* deque = (DequeCore*)a;
         if (deque->Size == deque->MapSize)
@@ -254,7 +254,7 @@ internal partial class Module1
         deque->Size++;
     }
 
-    internal static unsafe void bww(VectorCore* a)
+    internal static unsafe void DequeClear(VectorCore* a)
     {
         DequeCore* deque = (DequeCore*)a;
         for (uint i = 0; i < deque->Size; i++)
@@ -377,47 +377,47 @@ internal partial class Module1
     private static unsafe bool WideKeyLess(void* left, void* right) => WideStringLessThan((WideString*)left, (WideString*)right);
     private static unsafe bool NarrowKeyLess(void* left, void* right) => IsKeyLess((NarrowString*)left, (NarrowString*)right);
     private static unsafe void DestroyWidePair(byte* value) => DestroyNodeHeader((NodeHeaderBase*)value);
-    private static unsafe void DestroyNarrowPair(byte* value) => cql((TreeValueBase*)value);
+    private static unsafe void DestroyNarrowPair(byte* value) => DestroyTreeValue((TreeValueBase*)value);
 
-    internal static unsafe HashNodeMap._Node* ccx(HashAllocator* a, PairArgs* _Val)
+    internal static unsafe HashNodeMap._Node* BuyHashNode(HashAllocator* a, PairArgs* _Val)
     {
         TreeNode* node = BuyTreeNode(a);
         ConstructPair((NodeHeader*)node->Value, _Val);
         return (HashNodeMap._Node*)node;
     }
 
-    internal static unsafe HashNodeMap._Node* cvt(HashAllocator* a, NodeHeader* _Val)
+    internal static unsafe HashNodeMap._Node* BuyHashNodeCopy(HashAllocator* a, NodeHeader* _Val)
     {
         TreeNode* node = BuyTreeNode(a);
         CopyWideStrings(node->Value, _Val, 2);
         return (HashNodeMap._Node*)node;
     }
 
-    internal static unsafe void cci(HashTable* a, PairResult* _P, HashNodeMap._Node* _Node, bool _Leftish)
+    internal static unsafe void InsertHashNode(HashTable* a, PairResult* _P, HashNodeMap._Node* _Node, bool _Leftish)
     {
         InsertTreeNode(a, _P, (TreeNode*)_Node, &WideKeyLess, &DestroyWidePair);
     }
 
     internal static unsafe void DestroyHashTable(HashTable* a) => DestroyTree(a, &DestroyWidePair);
 
-    internal static unsafe op._Node* cqd(TreeHeaderAllocator* a, StringMap* _Val)
+    internal static unsafe op._Node* BuyStringMapNode(TreeHeaderAllocator* a, StringMap* _Val)
     {
         TreeNode* node = BuyTreeNode(a);
-        cqr((TreeNodeValue*)node->Value, _Val);
+        CopyNarrowPair((TreeNodeValue*)node->Value, _Val);
         return (op._Node*)node;
     }
 
-    internal static unsafe void cpp(TreeMap2* a, StringMapCopy* _P, op._Node* _Node, bool _Leftish)
+    internal static unsafe void InsertStringMapNode(TreeMap2* a, StringMapCopy* _P, op._Node* _Node, bool _Leftish)
     {
         InsertTreeNode(a, _P, (TreeNode*)_Node, &NarrowKeyLess, &DestroyNarrowPair);
     }
 
-    internal static unsafe void cnp(TreeMap2* a) => DestroyTree(a, &DestroyNarrowPair);
+    internal static unsafe void DestroyStringMapTree(TreeMap2* a) => DestroyTree(a, &DestroyNarrowPair);
 
     /// <summary>
     /// The first node whose key is not less than _Keyval, or the head when there is none.
     /// </summary>
-    internal static unsafe op._Node* com(TreeMap2* a, NarrowString* _Keyval)
+    internal static unsafe op._Node* FindLowerBoundNode(TreeMap2* a, NarrowString* _Keyval)
     {
         TreeNode* head = TreeHeadNode(a);
         TreeNode* found = head;
@@ -439,7 +439,7 @@ internal partial class Module1
     /// <summary>
     /// Moves the cursor to the next node in key order (the head after the last one).
     /// </summary>
-    internal static unsafe void cpf(TreeNodeCursor* a)
+    internal static unsafe void IncrementTreeCursor(TreeNodeCursor* a)
     {
         TreeNode* node = *(TreeNode**)a;
         if (node->Isnil != 0)
@@ -469,7 +469,7 @@ internal partial class Module1
     /// <summary>
     /// Moves the cursor to the previous node in key order; from the head, to the last node.
     /// </summary>
-    internal static unsafe void cpy(TreeNodeCursor* a)
+    internal static unsafe void DecrementTreeCursor(TreeNodeCursor* a)
     {
         TreeNode* node = *(TreeNode**)a;
         if (node->Isnil != 0)

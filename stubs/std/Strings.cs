@@ -225,12 +225,12 @@ internal partial class Module1
         return CompareString(a, _Off, _N0, (byte*)_Ptr, _Count, 2);
     }
 
-    internal static unsafe char* bmp(WideString* a)
+    internal static unsafe char* WideStringData(WideString* a)
     {
         return (char*)StringData(a, 2);
     }
 
-    internal static unsafe uint blf(WideString* a, char* _Ptr, uint _Off, uint _Count)
+    internal static unsafe uint FindWideBuffer(WideString* a, char* _Ptr, uint _Off, uint _Count)
     {
         return FindInString(a, (byte*)_Ptr, _Off, _Count, false, 2);
     }
@@ -256,7 +256,7 @@ internal partial class Module1
     /// <summary>
     /// Appends the substring of _Right at _Roff, at most _Count characters long.
     /// </summary>
-    internal static unsafe NarrowString* bmh(NarrowString* a, NarrowString* _Right, uint _Roff, uint _Count)
+    internal static unsafe NarrowString* AppendNarrowSubstring(NarrowString* a, NarrowString* _Right, uint _Roff, uint _Count)
     {
         uint count = SubstringCount(_Right, _Roff, _Count);
         return AppendNarrowBuffer(a, (sbyte*)StringData(_Right, 1) + _Roff, count);
@@ -279,12 +279,12 @@ internal partial class Module1
         return CompareString(a, _Off, _N0, (byte*)_Ptr, _Count, 1);
     }
 
-    internal static unsafe uint cnl(NarrowString* a, sbyte* _Ptr, uint _Off, uint _Count)
+    internal static unsafe uint FindNarrowBuffer(NarrowString* a, sbyte* _Ptr, uint _Off, uint _Count)
     {
         return FindInString(a, (byte*)_Ptr, _Off, _Count, false, 1);
     }
 
-    internal static unsafe uint cnm(NarrowString* a, sbyte* _Ptr, uint _Off, uint _Count)
+    internal static unsafe uint FindLastNarrowBuffer(NarrowString* a, sbyte* _Ptr, uint _Off, uint _Count)
     {
         return FindInString(a, (byte*)_Ptr, _Off, _Count, true, 1);
     }

@@ -919,8 +919,8 @@ namespace TORVINIA.MailCarrier.AuxNet
 
         private uint _lastErrorCode;
         /// <summary>
-        /// If bgk throws, constructed stays false and the finally frees the raw 16-byte block. On
-        /// success, ownership passes to _ldap. When new returns null, bgk is skipped and _ldap
+        /// If ConstructLdapClient throws, constructed stays false and the finally frees the raw 16-byte block. On
+        /// success, ownership passes to _ldap. When new returns null, ConstructLdapClient is skipped and _ldap
         /// stays null.
         /// </summary>
         public unsafe McLdapClient()
@@ -932,7 +932,7 @@ namespace TORVINIA.MailCarrier.AuxNet
             {
                 if (ptr != null)
                 {
-                    result = Module1.bgk(ptr);
+                    result = Module1.ConstructLdapClient(ptr);
                 }
                 else
                 {
@@ -955,7 +955,7 @@ namespace TORVINIA.MailCarrier.AuxNet
         /// </summary>
         public unsafe void Close()
         {
-            Module1.bgo(this._ldap);
+            Module1.DestroyLdapClient(this._ldap);
         }
 
         /// <summary>
