@@ -33,23 +33,23 @@ internal partial class Module1
     /// <summary>
     /// How many times the module has been started and not yet stopped.
     /// </summary>
-    internal static int bfh;
+    internal static int ModuleStartCount;
 
     /// <summary>
     /// The process exit table: its capacity, and its encoded begin and end pointers.
     /// </summary>
-    internal static uint bft;
+    internal static uint __exit_list_size;
 
-    internal static unsafe delegate*<void>* bfu;
+    internal static unsafe delegate*<void>* __onexitbegin_m;
 
-    internal static unsafe delegate*<void>* bfv;
+    internal static unsafe delegate*<void>* __onexitend_m;
 
-    private static object initLock;
+    private static object lockObject;
 
     /// <summary>
     /// Starts the module: sets up its process exit table.
     /// </summary>
-    internal static unsafe void dfb(NativeRuntime.LanguageSupport* a)
+    internal static unsafe void InitializeModule(NativeRuntime.LanguageSupport* a)
     {
         _initatexit_m();
         ReleaseInitLockRef();
@@ -58,30 +58,30 @@ internal partial class Module1
     /// <summary>
     /// Stops the module after its last start: the exit table is forgotten.
     /// </summary>
-    internal static unsafe void dfe()
+    internal static unsafe void UninitializeModule()
     {
-        bfu = null;
-        bfv = null;
-        bft = 0;
+        __onexitbegin_m = null;
+        __onexitend_m = null;
+        __exit_list_size = 0;
     }
 
     internal static void InvokeAppExitCallback()
     {
     }
 
-    internal static void dfr(object value)
+    internal static void SetLockObject(object value)
     {
-        initLock = value;
+        lockObject = value;
     }
 
-    internal static object dfs()
+    internal static object GetLockObject()
     {
-        return initLock;
+        return lockObject;
     }
 
-    internal static void dft()
+    internal static void ClearLockObject()
     {
-        initLock = null;
+        lockObject = null;
     }
 
     internal static void ThrowModuleLoadErrorWithInner(string message, System.Exception inner)

@@ -748,7 +748,7 @@ namespace TORVINIA.MailCarrier.AuxNet
 		}
 	}
 }
-namespace e
+namespace NativeRuntime
 {
 	/// <summary>
 	/// Keeps cleanup handlers on a stack, so they run newest-first when the domain unloads or the
@@ -839,7 +839,7 @@ namespace e
 		}
 	}
 }
-namespace e
+namespace NativeRuntime
 {
 	[Serializable]
 	internal class OpenMPWithMultipleAppdomainsException : Exception

@@ -21,7 +21,7 @@ using NativeRuntime;
 internal partial class Module1
 {
     /// <summary>
-    /// Drops one reference from bfh. The exit callback runs on every call, but dfe runs only for
+    /// Drops one reference from ModuleStartCount. The exit callback runs on every call, but UninitializeModule runs only for
     /// the caller whose decrement reaches zero. Any exception raised here is rethrown together with
     /// innerException.
     /// </summary>
@@ -32,13 +32,13 @@ internal partial class Module1
     {
         try
         {
-            // The zero test uses the value Interlocked.Decrement returns, not a later read of bfh.
+            // The zero test uses the value Interlocked.Decrement returns, not a later read of ModuleStartCount.
             // Exactly one caller therefore sees the last reference, even under concurrency.
-            bool isLast = 0 == Interlocked.Decrement(ref bfh);
+            bool isLast = 0 == Interlocked.Decrement(ref ModuleStartCount);
             InvokeAppExitCallback();
             if (isLast)
             {
-                dfe();
+                UninitializeModule();
             }
         }
         catch (Exception exception)
@@ -83,14 +83,14 @@ internal partial class Module1
             }
             finally
             {
-                Interlocked.Increment(ref bfh);
+                Interlocked.Increment(ref ModuleStartCount);
                 flag = true;
             }
-            dfb(a);
+            InitializeModule(a);
         }
         catch (Exception ex)
         {
-            // The count is undone only when it was actually raised. Otherwise bfh would fall below
+            // The count is undone only when it was actually raised. Otherwise ModuleStartCount would fall below
             // the number of successful increments.
             if (flag)
                 Module1.DecrementAndCleanup(a, ex);
@@ -166,7 +166,7 @@ internal partial class Module1
     internal unsafe static void ResetExitTable(object value)
     {
         ExitTableHandle = null;
-        dfr(value);
+        SetLockObject(value);
     }
 
     [DebuggerStepThrough]
@@ -174,7 +174,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool HasLockObject()
     {
-        int hasLock = (dfs() == null) ? 0 : 1;
+        int hasLock = (GetLockObject() == null) ? 0 : 1;
         return hasLock != 0;
     }
 
@@ -198,11 +198,11 @@ internal partial class Module1
     [SecurityCritical]
     internal static void ReleaseInitLock()
     {
-        // dft runs only on the release that brings the count back to exactly 0.
+        // ClearLockObject runs only on the release that brings the count back to exactly 0.
         FlagValue--;
         if (FlagValue == 0)
         {
-            dft();
+            ClearLockObject();
         }
     }
 
@@ -210,14 +210,14 @@ internal partial class Module1
     [SecurityCritical]
     internal static void EnterLock()
     {
-        Monitor.Enter(dfs());
+        Monitor.Enter(GetLockObject());
     }
 
     [DebuggerStepThrough]
     [SecurityCritical]
     internal static void ExitLock()
     {
-        Monitor.Exit(dfs());
+        Monitor.Exit(GetLockObject());
     }
 
     /// <summary>
@@ -379,9 +379,9 @@ internal partial class Module1
             // 128 bytes hold 32 four-byte entries, matching the capacity of 32 set below. Begin
             // equal to end marks an empty list.
             IntPtr intPtr = Marshal.AllocHGlobal(128);
-            bfu = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
-            bfv = bfu;
-            bft = 32u;
+            __onexitbegin_m = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
+            __onexitend_m = __onexitbegin_m;
+            __exit_list_size = 32u;
             result = 1;
         }
         return result;
