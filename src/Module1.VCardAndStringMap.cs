@@ -74,7 +74,7 @@ internal partial class Module1
 
     #region District0
 
-    internal unsafe static void DestroyPlainNode(NodeAllocator3* _Alval, mr._Node* _Pdest)
+    internal unsafe static void DestroyPlainNode(NodeAllocator3* _Alval, AttachmentPointerList._Node* _Pdest)
     {
     }
 
@@ -121,7 +121,7 @@ internal partial class Module1
     /// on the heap and get released. The string is then reset to the empty inline state (capacity
     /// 7, size 0, terminator), so a second call frees nothing.
     /// </summary>
-    internal unsafe static void DestroyStringNode(StringNodeAllocator* _Alval, mt._Node* _Pdest)
+    internal unsafe static void DestroyStringNode(StringNodeAllocator* _Alval, WideStringList._Node* _Pdest)
     {
         WideString* ej = (WideString*)((int)_Pdest + 8);
         if ((uint)(*(int*)((int)ej + 20)) >= 8)
@@ -172,11 +172,11 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static void ReleasePlainNode(NodeAllocator3* a, mr._Node* _Ptr)
+    internal unsafe static void ReleasePlainNode(NodeAllocator3* a, AttachmentPointerList._Node* _Ptr)
     {
     }
 
-    internal unsafe static void DestroyStringNodeValue(StringNodeAllocator* a, mt._Node* _Ptr)
+    internal unsafe static void DestroyStringNodeValue(StringNodeAllocator* a, WideStringList._Node* _Ptr)
     {
         WideString* ej = (WideString*)((int)_Ptr + 8);
         if ((uint)(*(int*)((int)ej + 20)) >= 8)
@@ -242,11 +242,11 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static void DestroyPlainNodeValue(mr._Node* _Ptr)
+    internal unsafe static void DestroyPlainNodeValue(AttachmentPointerList._Node* _Ptr)
     {
     }
 
-    internal unsafe static void DestroyStringNodeItem(mt._Node* _Ptr)
+    internal unsafe static void DestroyStringNodeItem(WideStringList._Node* _Ptr)
     {
         WideString* ej = (WideString*)((int)_Ptr + 8);
         if ((uint)(*(int*)((int)ej + 20)) >= 8)
@@ -262,7 +262,7 @@ internal partial class Module1
     /// Bit 0 of b also frees the node itself. The pointer is returned either way, and once freed it
     /// must not be dereferenced.
     /// </summary>
-    internal unsafe static void* DeleteStringNode(mt._Node* a, uint b)
+    internal unsafe static void* DeleteStringNode(WideStringList._Node* a, uint b)
     {
         WideString* ej = (WideString*)((int)a + 8);
         if ((uint)(*(int*)((int)ej + 20)) >= 8)
@@ -279,7 +279,7 @@ internal partial class Module1
         return (void*)a;
     }
 
-    internal unsafe static void DisposeStringNode(mt._Node* a)
+    internal unsafe static void DisposeStringNode(WideStringList._Node* a)
     {
         WideString* ej = (WideString*)((int)a + 8);
         if ((uint)(*(int*)((int)ej + 20)) >= 8)
@@ -383,14 +383,14 @@ internal partial class Module1
     /// compares it with the fixed buffer and would otherwise free or reallocate whatever the field
     /// held. Code page 3 matches what GetConversionCodePage returns.
     /// </summary>
-    internal unsafe static oc* InitWideToNarrow(oc* a, char* psz)
+    internal unsafe static WideToAnsiText* InitWideToNarrow(WideToAnsiText* a, char* psz)
     {
         *((int*)a) = (int)a + 4;
         ConvertWideToNarrow(a, psz, 3);
         return a;
     }
 
-    internal unsafe static void FreeWideToNarrow(oc* a)
+    internal unsafe static void FreeWideToNarrow(WideToAnsiText* a)
     {
         // Only a heap buffer is freed, because the inline buffer at offset 4 lives inside the
         // object.
@@ -400,12 +400,12 @@ internal partial class Module1
         }
     }
 
-    internal unsafe static sbyte* GetNarrowText(oc* a)
+    internal unsafe static sbyte* GetNarrowText(WideToAnsiText* a)
     {
         return (sbyte*)(*((int*)a));
     }
 
-    internal unsafe static void ConvertWideToNarrow(oc* a, char* psz, uint nConvertCodePage)
+    internal unsafe static void ConvertWideToNarrow(WideToAnsiText* a, char* psz, uint nConvertCodePage)
     {
         // A null input leaves a null text pointer, not an empty string, so GetNarrowText then
         // returns null.
@@ -703,15 +703,15 @@ internal partial class Module1
     /// tree's height, not its node count. A nonzero byte at offset 69 marks the head sentinel,
     /// which ends both descents. Each node's value is passed to DestroyTreeValue before the node is deleted.
     /// </summary>
-    internal unsafe static void EraseSubtree(std.TreeMap2* a, std.op._Node* _Rootnode)
+    internal unsafe static void EraseSubtree(std.TreeMap2* a, std.StringMapTree._Node* _Rootnode)
     {
-        std.op._Node* _Pnode = _Rootnode;
+        std.StringMapTree._Node* _Pnode = _Rootnode;
         if (*((sbyte*)((int)_Rootnode + 69)) == 0)
         {
             do
             {
-                EraseSubtree(a, (std.op._Node*)(*(int*)((int)_Pnode + 8)));
-                _Pnode = (std.op._Node*)(*((int*)_Pnode));
+                EraseSubtree(a, (std.StringMapTree._Node*)(*(int*)((int)_Pnode + 8)));
+                _Pnode = (std.StringMapTree._Node*)(*((int*)_Pnode));
                 TreeNodeValue* ok = (TreeNodeValue*)((int)_Rootnode + 12);
                 DestroyTreeValue((std.TreeValueBase*)ok);
                 delete((void*)_Rootnode);
@@ -725,19 +725,19 @@ internal partial class Module1
     /// The head node pointer sits in slot 1 of the map and also serves as the end iterator. Its
     /// left, parent and right fields hold the leftmost node, the root and the rightmost node.
     /// </summary>
-    internal unsafe static std.op._Node** GetTreeLeftmost(std.TreeMap2* a)
+    internal unsafe static std.StringMapTree._Node** GetTreeLeftmost(std.TreeMap2* a)
     {
-        return (std.op._Node**)(*((int*)a + 1));
+        return (std.StringMapTree._Node**)(*((int*)a + 1));
     }
 
-    internal unsafe static std.op._Node** GetTreeRightmost(std.TreeMap2* a)
+    internal unsafe static std.StringMapTree._Node** GetTreeRightmost(std.TreeMap2* a)
     {
-        return (std.op._Node**)(*((int*)a + 1) + 8);
+        return (std.StringMapTree._Node**)(*((int*)a + 1) + 8);
     }
 
-    internal unsafe static std.op._Node** GetTreeRoot(std.TreeMap2* a)
+    internal unsafe static std.StringMapTree._Node** GetTreeRoot(std.TreeMap2* a)
     {
-        return (std.op._Node**)(*((int*)a + 1) + 4);
+        return (std.StringMapTree._Node**)(*((int*)a + 1) + 4);
     }
 
     #endregion
@@ -751,7 +751,7 @@ internal partial class Module1
         delete((void*)*((int*)a + 1));
     }
 
-    internal unsafe static NarrowString* GetTreeNodeKey(std.op._Node* _Pnode)
+    internal unsafe static NarrowString* GetTreeNodeKey(std.StringMapTree._Node* _Pnode)
     {
         return (NarrowString*)((int)_Pnode + 12);
     }
@@ -773,7 +773,7 @@ internal partial class Module1
         return (int)(byte)((CompareNarrowSubstring(_Left, 0, (uint)(*((int*)_Left + 4)), _Ptr, num) >= 0 ? 0 : 1)) != 0;
     }
 
-    internal unsafe static TreeIterator3* InitTreeIterator(TreeIterator3* a, std.op._Node* _Pnode, TreeHeaderAllocator* _Plist)
+    internal unsafe static TreeIterator3* InitTreeIterator(TreeIterator3* a, std.StringMapTree._Node* _Pnode, TreeHeaderAllocator* _Plist)
     {
         *((int*)a) = (int)_Pnode;
         return a;
@@ -789,9 +789,9 @@ internal partial class Module1
         return (TreeNodeValue*)(*((int*)a) + 12);
     }
 
-    internal unsafe static std.op._Node* GetCursorNode(TreeNodeCursor* a)
+    internal unsafe static std.StringMapTree._Node* GetCursorNode(TreeNodeCursor* a)
     {
-        return (std.op._Node*)(*((int*)a));
+        return (std.StringMapTree._Node*)(*((int*)a));
     }
 
     internal unsafe static ConstTreeIterator* GetMapEnd(std.TreeMap2* a, ConstTreeIterator* b)
@@ -804,27 +804,27 @@ internal partial class Module1
     /// Node layout used by these accessors: left at 0, parent at 4, right at 8, value (key first)
     /// at 12, colour byte at 68 and head-sentinel flag at 69.
     /// </summary>
-    internal unsafe static sbyte* GetTreeIsNil(std.op._Node* _Pnode)
+    internal unsafe static sbyte* GetTreeIsNil(std.StringMapTree._Node* _Pnode)
     {
         return (sbyte*)((int)_Pnode + 69);
     }
 
-    internal unsafe static std.op._Node** GetTreeLeft(std.op._Node* _Pnode)
+    internal unsafe static std.StringMapTree._Node** GetTreeLeft(std.StringMapTree._Node* _Pnode)
     {
-        return (std.op._Node**)(_Pnode);
+        return (std.StringMapTree._Node**)(_Pnode);
     }
 
-    internal unsafe static std.op._Node** GetTreeParent(std.op._Node* _Pnode)
+    internal unsafe static std.StringMapTree._Node** GetTreeParent(std.StringMapTree._Node* _Pnode)
     {
-        return (std.op._Node**)((int)_Pnode + 4);
+        return (std.StringMapTree._Node**)((int)_Pnode + 4);
     }
 
-    internal unsafe static std.op._Node** GetTreeRight(std.op._Node* _Pnode)
+    internal unsafe static std.StringMapTree._Node** GetTreeRight(std.StringMapTree._Node* _Pnode)
     {
-        return (std.op._Node**)((int)_Pnode + 8);
+        return (std.StringMapTree._Node**)((int)_Pnode + 8);
     }
 
-    internal unsafe static TreeNodeValue* GetTreeNodeValue(std.op._Node* _Pnode)
+    internal unsafe static TreeNodeValue* GetTreeNodeValue(std.StringMapTree._Node* _Pnode)
     {
         return (TreeNodeValue*)((int)_Pnode + 12);
     }
@@ -834,34 +834,34 @@ internal partial class Module1
         return a;
     }
 
-    internal unsafe static void DeallocateTreeNode(TreeNodeAllocator* a, std.op._Node* _Ptr, uint __unnamed001)
+    internal unsafe static void DeallocateTreeNode(TreeNodeAllocator* a, std.StringMapTree._Node* _Ptr, uint __unnamed001)
     {
         delete((void*)_Ptr);
     }
 
-    internal unsafe static TreeNodeCursor* InitTreeCursor(TreeNodeCursor* a, std.op._Node* _Pnode, TreeHeaderAllocator* _Plist)
+    internal unsafe static TreeNodeCursor* InitTreeCursor(TreeNodeCursor* a, std.StringMapTree._Node* _Pnode, TreeHeaderAllocator* _Plist)
     {
         *((int*)a) = (int)_Pnode;
         return a;
     }
 
-    internal unsafe static sbyte* GetTreeNodeColor(std.op._Node* _Pnode)
+    internal unsafe static sbyte* GetTreeNodeColor(std.StringMapTree._Node* _Pnode)
     {
         return (sbyte*)((int)_Pnode + 68);
     }
 
-    internal unsafe static std.op* InitTreeBase(std.op* a, KeyComparer* _Parg, TreeAllocator2* _Al)
+    internal unsafe static std.StringMapTree* InitTreeBase(std.StringMapTree* a, KeyComparer* _Parg, TreeAllocator2* _Al)
     {
         KeyComparer comparer = *_Parg;
         return a;
     }
 
-    internal unsafe static std.op._Node* AllocateTreeNode(TreeNodeAllocator* a, uint _Count)
+    internal unsafe static std.StringMapTree._Node* AllocateTreeNode(TreeNodeAllocator* a, uint _Count)
     {
         return AllocateStringMapNodeArray(_Count, 0);
     }
 
-    internal unsafe static std.ConstTreeIterator* InitConstIterator(std.ConstTreeIterator* a, std.op._Node* _Pnode, TreeHeaderAllocator* _Plist)
+    internal unsafe static std.ConstTreeIterator* InitConstIterator(std.ConstTreeIterator* a, std.StringMapTree._Node* _Pnode, TreeHeaderAllocator* _Plist)
     {
         *((int*)a) = (int)_Pnode;
         return a;

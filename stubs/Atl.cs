@@ -11,7 +11,7 @@ namespace ATL
     /// The wide-to-narrow buffer: 128 bytes inline.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Size = 132)]
-    internal struct oc { }
+    internal struct WideToAnsiText { }
 
     internal struct CAtlException { }
 }

@@ -150,9 +150,9 @@ namespace std
     internal struct _Container_proxy { }
     internal struct _Iterator_base12 { }
     internal struct _Scalar_ptr_iterator_tag { }
-    internal struct mr { [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct _Node { } }
-    internal struct mt { [StructLayout(LayoutKind.Sequential, Size = 36)] internal struct _Node { } }
-    internal struct op { [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct _Node { } }
+    internal struct AttachmentPointerList { [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct _Node { } }
+    internal struct WideStringList { [StructLayout(LayoutKind.Sequential, Size = 36)] internal struct _Node { } }
+    internal struct StringMapTree { [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct _Node { } }
     internal struct NodeHeaderBase { }
     internal struct PairArgsBase { }
     internal struct StringMapBase { }

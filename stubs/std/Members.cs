@@ -74,7 +74,7 @@ internal partial class Module1
     internal static unsafe HashNodeMap._Node* AllocateHashNodeArray(uint _Count, nint _Ptr) => AllocateArray<HashNodeMap._Node>(_Count);
     internal static unsafe _Container_proxy* AllocateContainerProxyArray(uint _Count, nint _Ptr) => (_Container_proxy*)AllocateElements(_Count, (uint)(2 * sizeof(void*)));
     internal static unsafe AllocatorBase._Node* AllocateRecipientNodeArray(uint _Count, nint _Ptr) => AllocateArray<AllocatorBase._Node>(_Count);
-    internal static unsafe op._Node* AllocateStringMapNodeArray(uint _Count, nint _Ptr) => AllocateArray<op._Node>(_Count);
+    internal static unsafe StringMapTree._Node* AllocateStringMapNodeArray(uint _Count, nint _Ptr) => AllocateArray<StringMapTree._Node>(_Count);
     internal static unsafe SetContainer._Node* AllocateSetContainerNodeArray(uint _Count, nint _Ptr) => AllocateArray<SetContainer._Node>(_Count);
     internal static unsafe ListContainer._Node* AllocateListContainerNodeArray(uint _Count, nint _Ptr) => AllocateArray<ListContainer._Node>(_Count);
     internal static unsafe DequeContainer._Node* AllocateDequeContainerNodeArray(uint _Count, nint _Ptr) => AllocateArray<DequeContainer._Node>(_Count);
@@ -400,14 +400,14 @@ internal partial class Module1
 
     internal static unsafe void DestroyHashTable(HashTable* a) => DestroyTree(a, &DestroyWidePair);
 
-    internal static unsafe op._Node* BuyStringMapNode(TreeHeaderAllocator* a, StringMap* _Val)
+    internal static unsafe StringMapTree._Node* BuyStringMapNode(TreeHeaderAllocator* a, StringMap* _Val)
     {
         TreeNode* node = BuyTreeNode(a);
         CopyNarrowPair((TreeNodeValue*)node->Value, _Val);
-        return (op._Node*)node;
+        return (StringMapTree._Node*)node;
     }
 
-    internal static unsafe void InsertStringMapNode(TreeMap2* a, StringMapCopy* _P, op._Node* _Node, bool _Leftish)
+    internal static unsafe void InsertStringMapNode(TreeMap2* a, StringMapCopy* _P, StringMapTree._Node* _Node, bool _Leftish)
     {
         InsertTreeNode(a, _P, (TreeNode*)_Node, &NarrowKeyLess, &DestroyNarrowPair);
     }
@@ -417,7 +417,7 @@ internal partial class Module1
     /// <summary>
     /// The first node whose key is not less than _Keyval, or the head when there is none.
     /// </summary>
-    internal static unsafe op._Node* FindLowerBoundNode(TreeMap2* a, NarrowString* _Keyval)
+    internal static unsafe StringMapTree._Node* FindLowerBoundNode(TreeMap2* a, NarrowString* _Keyval)
     {
         TreeNode* head = TreeHeadNode(a);
         TreeNode* found = head;
@@ -433,7 +433,7 @@ internal partial class Module1
                 at = at->Left;
             }
         }
-        return (op._Node*)found;
+        return (StringMapTree._Node*)found;
     }
 
     /// <summary>
