@@ -1067,7 +1067,7 @@ internal partial class Module1
 
     internal unsafe static char* wcschr(char* _Str, [MarshalAs(UnmanagedType.U2)] char _Ch)
     {
-        return diw(_Str, _Ch);
+        return FindUtf16Char(_Str, _Ch);
     }
 
     internal unsafe static CMiniLex* InitMiniLex(CMiniLex* a, sbyte* String, sbyte* Delimeter)
@@ -1079,7 +1079,7 @@ internal partial class Module1
 
     internal unsafe static sbyte* strchr(sbyte* _Str, int _Ch)
     {
-        return dix(_Str, _Ch);
+        return FindCharNative(_Str, _Ch);
     }
 
     #endregion

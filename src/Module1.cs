@@ -576,6 +576,10 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal static extern unsafe sbyte* FindSubstringNative(sbyte* p0, sbyte* p1);
 
+	[DllImport("MSVCR100.dll", EntryPoint = "strchr", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[MethodImpl(MethodImplOptions.Unmanaged)]
+	internal static extern unsafe sbyte* FindCharNative(sbyte* p0, int p1);
+
 	/// <summary>
 	/// With p3 as -1 and p5 as 0, this returns the needed size in characters including the
 	/// terminator. For example, "abc" yields 4.

@@ -26,28 +26,14 @@ internal struct tagVARIANT { }
 internal partial class Module1
 {
     /// <summary>
-    /// The C runtime's wcschr: the first _Ch in _Str (the terminator included), or null.
+    /// The C runtime's wcschr over 2-byte characters (this machine's C library has 4-byte ones):
+    /// the first _Ch in _Str (the terminator included), or null.
     /// </summary>
-    internal static unsafe char* diw(char* _Str, char _Ch)
+    internal static unsafe char* FindUtf16Char(char* _Str, char _Ch)
     {
         for (; *_Str != _Ch; _Str++)
         {
             if (*_Str == '\0')
-            {
-                return null;
-            }
-        }
-        return _Str;
-    }
-
-    /// <summary>
-    /// The C runtime's strchr.
-    /// </summary>
-    internal static unsafe sbyte* dix(sbyte* _Str, int _Ch)
-    {
-        for (; *_Str != (sbyte)_Ch; _Str++)
-        {
-            if (*_Str == 0)
             {
                 return null;
             }
