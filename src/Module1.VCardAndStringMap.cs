@@ -9,10 +9,6 @@ using vcard5;
 
 internal partial class Module1
 {
-    #region Functions
-
-    #region Module Functions
-
     /// <summary>
     /// Points *ppBuff at the inline buffer when nLength characters fit, otherwise at zeroed heap
     /// memory of 2 bytes per character. *ppBuff must already be either pszFixedBuffer or a heap
@@ -69,10 +65,6 @@ internal partial class Module1
             AtlThrow(-2147024882);
         }
     }
-
-    #endregion
-
-    #region District0
 
     internal unsafe static void DestroyPlainNode(NodeAllocator3* _Alval, AttachmentPointerList._Node* _Pdest)
     {
@@ -320,12 +312,6 @@ internal partial class Module1
         return a;
     }
 
-    #endregion
-
-    #region District1
-
-    #region Module Functions
-
     /// <summary>
     /// Positive codes keep their low 16 bits under 0x8007 in the high word. Zero and values with
     /// the top bit set pass through unchanged. Example: 5 becomes 0x80070005.
@@ -336,8 +322,6 @@ internal partial class Module1
         num = ((int)x > 0 ? x & 65535 | 2147942400 : x);
         return (int)num;
     }
-
-    #endregion
 
     /// <summary>
     /// GetLastError is read first, before any other call can overwrite it.
@@ -365,18 +349,10 @@ internal partial class Module1
         return DeleteFileW(lpFileName);
     }
 
-    #endregion
-
-    #region District2
-
-    #region District3
-
     internal unsafe static bool GetVcfData(CVCardMaker* a, sbyte** vcfData)
     {
         return false;
     }
-
-    #region Module Functions
 
     /// <summary>
     /// The buffer pointer must point at the inline buffer before converting. ConvAllocMemory
@@ -540,8 +516,6 @@ internal partial class Module1
     {
         DestroyTreeValue((std.TreeValueBase*)a);
     }
-
-    #endregion
 
     /// <summary>
     /// Strips trailing "\n" or "\r\n" repeatedly until the string ends in something else or is
@@ -739,12 +713,6 @@ internal partial class Module1
     {
         return (std.StringMapTree._Node**)(*((int*)a + 1) + 4);
     }
-
-    #endregion
-
-    #region District4
-
-    #region Module Functions
 
     internal unsafe static void FreeHeadNode(TreeHeaderAllocator* a)
     {
@@ -1056,8 +1024,6 @@ internal partial class Module1
         }
     }
 
-    #endregion
-
     internal unsafe static CMiniLex* InitMiniLex(CMiniLex* a, char* String, char* Delimeter)
     {
         *((int*)a) = (int)String;
@@ -1081,12 +1047,6 @@ internal partial class Module1
     {
         return FindCharNative(_Str, _Ch);
     }
-
-    #endregion
-
-    #region District5
-
-    #region Module Functions
 
     /// <summary>
     /// Zero length returns at once and leaves the bit count and buffered bytes unchanged. Every
@@ -1252,12 +1212,4 @@ internal partial class Module1
         *((int*)c + 22) = 0;
         return 1;
     }
-
-    #endregion
-
-    #endregion
-
-    #endregion
-
-    #endregion
 }

@@ -1,5 +1,5 @@
 // Stand-in for the handle types of the Windows LDAP client library (wldap32). Opaque: the library
-// hands them out and takes them back, and no job of this library opens a directory session.
+// hands them out and takes them back, and nothing in AuxNet opens a directory session.
 internal struct ldap { }
 internal struct ldapmsg { }
 internal struct ldapmodW { }

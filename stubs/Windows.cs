@@ -1,5 +1,5 @@
 // Stand-in for the Windows and C runtime structures that the native imports of Module1 name.
-// Layout shells only: no job of this library reads their fields.
+// Layout shells only: nothing in AuxNet reads their fields.
 namespace std
 {
     internal struct exception { }
