@@ -591,7 +591,7 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe void ResetNodeStorage(NodeAllocatorAlt* _Alval, TreeContainer._Node* _Pdest)
+    internal static unsafe void DestroyErrorNode(NodeAllocatorAlt* _Alval, TreeContainer._Node* _Pdest)
     {
         WideString* text;
         CMimeError* error = (CMimeError*)((byte*)_Pdest + 8);
@@ -724,7 +724,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void ResetNodeStorageHg(NodeAllocatorAlt* self, TreeContainer._Node* _Ptr)
+    internal static unsafe void DestroyErrorNodeValue(NodeAllocatorAlt* self, TreeContainer._Node* _Ptr)
     {
         WideString* text;
         CMimeError* error = (CMimeError*)((byte*)_Ptr + 8);
@@ -761,7 +761,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void DestroyRecipientNodeQg(ListAllocator2* self, SetContainer._Node* _Ptr)
+    internal static unsafe void DestroyRecipientNodeValue(ListAllocator2* self, SetContainer._Node* _Ptr)
     {
         DestroyRecipientRecord((Recipient*)((byte*)_Ptr + 8));
     }
@@ -789,7 +789,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void DestroyFieldNodeQh(MapAllocator* self, ListContainer._Node* _Ptr)
+    internal static unsafe void DestroyFieldNodeValue(MapAllocator* self, ListContainer._Node* _Ptr)
     {
         DestroyFieldRecord((_FIELD*)((byte*)_Ptr + 8));
     }
@@ -817,7 +817,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void DestroyFileNodeQi(SetAllocator2* self, DequeContainer._Node* _Ptr)
+    internal static unsafe void DestroyFileNodeValue(SetAllocator2* self, DequeContainer._Node* _Ptr)
     {
         DestroyFileRecord((_FILE*)((byte*)_Ptr + 8));
     }
@@ -847,7 +847,7 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe void ResetNodeStorageGu(TreeContainer._Node* _Ptr)
+    internal static unsafe void DestroyErrorHead(TreeContainer._Node* _Ptr)
     {
         WideString* text;
         CMimeError* error = (CMimeError*)((byte*)_Ptr + 8);
@@ -945,7 +945,7 @@ internal partial class Module1
         DestroyFileRecord((_FILE*)((byte*)_Ptr + 8));
     }
 
-    internal static unsafe void* DestroyNodeGu(TreeContainer._Node* node, uint flags)
+    internal static unsafe void* DestroyErrorNodeDelete(TreeContainer._Node* node, uint flags)
     {
         WideString* text;
         CMimeError* error = (CMimeError*)((byte*)node + 8);
@@ -994,7 +994,7 @@ internal partial class Module1
         return node;
     }
 
-    internal static unsafe void ResetNodeGuStorage(TreeContainer._Node* node)
+    internal static unsafe void DestroyErrorAt(TreeContainer._Node* node)
     {
         WideString* text;
         CMimeError* error = (CMimeError*)((byte*)node + 8);

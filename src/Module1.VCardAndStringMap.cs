@@ -115,14 +115,14 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void DestroyStringNode(StringNodeAllocator* _Alval, WideStringList._Node* _Pdest)
     {
-        WideString* ej = (WideString*)((int)_Pdest + 8);
-        if ((uint)(*(int*)((int)ej + 20)) >= 8)
+        WideString* text = (WideString*)((int)_Pdest + 8);
+        if ((uint)(*(int*)((int)text + 20)) >= 8)
         {
-            delete((void*)*((int*)ej));
+            delete((void*)*((int*)text));
         }
-        *(int*)((int)ej + 20) = 7;
-        *(int*)((int)ej + 16) = 0;
-        *((short*)ej) = 0;
+        *(int*)((int)text + 20) = 7;
+        *(int*)((int)text + 16) = 0;
+        *((short*)text) = 0;
     }
 
     internal unsafe static WideString* ForwardWideString(WideString* _Val)
@@ -170,14 +170,14 @@ internal partial class Module1
 
     internal unsafe static void DestroyStringNodeValue(StringNodeAllocator* a, WideStringList._Node* _Ptr)
     {
-        WideString* ej = (WideString*)((int)_Ptr + 8);
-        if ((uint)(*(int*)((int)ej + 20)) >= 8)
+        WideString* text = (WideString*)((int)_Ptr + 8);
+        if ((uint)(*(int*)((int)text + 20)) >= 8)
         {
-            delete((void*)*((int*)ej));
+            delete((void*)*((int*)text));
         }
-        *(int*)((int)ej + 20) = 7;
-        *(int*)((int)ej + 16) = 0;
-        *((short*)ej) = 0;
+        *(int*)((int)text + 20) = 7;
+        *(int*)((int)text + 16) = 0;
+        *((short*)text) = 0;
     }
 
     internal unsafe static AllocatorBase._Node** GetNextNode(AllocatorBase._Node* _Pnode)
@@ -240,14 +240,14 @@ internal partial class Module1
 
     internal unsafe static void DestroyStringNodeItem(WideStringList._Node* _Ptr)
     {
-        WideString* ej = (WideString*)((int)_Ptr + 8);
-        if ((uint)(*(int*)((int)ej + 20)) >= 8)
+        WideString* text = (WideString*)((int)_Ptr + 8);
+        if ((uint)(*(int*)((int)text + 20)) >= 8)
         {
-            delete((void*)*((int*)ej));
+            delete((void*)*((int*)text));
         }
-        *(int*)((int)ej + 20) = 7;
-        *(int*)((int)ej + 16) = 0;
-        *((short*)ej) = 0;
+        *(int*)((int)text + 20) = 7;
+        *(int*)((int)text + 16) = 0;
+        *((short*)text) = 0;
     }
 
     /// <summary>
@@ -256,14 +256,14 @@ internal partial class Module1
     /// </summary>
     internal unsafe static void* DeleteStringNode(WideStringList._Node* a, uint b)
     {
-        WideString* ej = (WideString*)((int)a + 8);
-        if ((uint)(*(int*)((int)ej + 20)) >= 8)
+        WideString* text = (WideString*)((int)a + 8);
+        if ((uint)(*(int*)((int)text + 20)) >= 8)
         {
-            delete((void*)*((int*)ej));
+            delete((void*)*((int*)text));
         }
-        *(int*)((int)ej + 20) = 7;
-        *(int*)((int)ej + 16) = 0;
-        *((short*)ej) = 0;
+        *(int*)((int)text + 20) = 7;
+        *(int*)((int)text + 16) = 0;
+        *((short*)text) = 0;
         if ((b & 1) != 0)
         {
             delete((void*)a);
@@ -273,14 +273,14 @@ internal partial class Module1
 
     internal unsafe static void DisposeStringNode(WideStringList._Node* a)
     {
-        WideString* ej = (WideString*)((int)a + 8);
-        if ((uint)(*(int*)((int)ej + 20)) >= 8)
+        WideString* text = (WideString*)((int)a + 8);
+        if ((uint)(*(int*)((int)text + 20)) >= 8)
         {
-            delete((void*)*((int*)ej));
+            delete((void*)*((int*)text));
         }
-        *(int*)((int)ej + 20) = 7;
-        *(int*)((int)ej + 16) = 0;
-        *((short*)ej) = 0;
+        *(int*)((int)text + 20) = 7;
+        *(int*)((int)text + 16) = 0;
+        *((short*)text) = 0;
     }
 
     /// <summary>
