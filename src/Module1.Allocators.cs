@@ -259,7 +259,7 @@ end = (sbyte*)((nint)end + 1);
 } while (*end != 0);
 }
 int length = (int)((nint)end - (nint)_Right);
-return (byte)(CompareNarrowSubstring(_Left, 0u, (uint)(*(int*)((nint)_Left + 16)), _Right, (uint)length) == 0 ? 1 : 0) != 0;
+return CompareNarrowSubstring(_Left, 0u, (uint)(*(int*)((nint)_Left + 16)), _Right, (uint)length) == 0;
 }
 internal static unsafe std.WideString* IdentityText(std.WideString* _Arg) {
 return _Arg;
@@ -701,7 +701,7 @@ return (TAttachContentEx**)(*(int*)self + 8);
 [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 internal static unsafe bool NotEquals(std.AttachmentIterator* self, std.AttachmentIterator* _Right) {
 // Iterators compare by node address only.
-return (byte)((byte)(*(int*)self == *(int*)_Right ? 1 : 0) == 0 ? 1 : 0) != 0;
+return *(int*)self != *(int*)_Right;
 }
 internal static unsafe uint GetLength(std.SizeTraits* self) {
 return (uint)(*(int*)((nint)self + 4));
@@ -711,7 +711,7 @@ return (std.WideString*)(*(int*)self + 8);
 }
 [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 internal static unsafe bool NotEqualsAlt(std.TextIterator* self, std.TextIterator* _Right) {
-return (byte)((byte)(*(int*)self == *(int*)_Right ? 1 : 0) == 0 ? 1 : 0) != 0;
+return *(int*)self != *(int*)_Right;
 }
 /// <summary>
 /// The buffer pointer starts at the inline storage at offset 4. ReleaseBuffer compares against that
@@ -769,7 +769,7 @@ return self;
 }
 [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 internal static unsafe bool Equals(std.AttachmentIterator* self, std.AttachmentIterator* _Right) {
-return (byte)(*(int*)self == *(int*)_Right ? 1 : 0) != 0;
+return *(int*)self == *(int*)_Right;
 }
 internal static unsafe std.AttachmentSetIterator* ResetSetIterator(std.AttachmentSetIterator* self) {
 *(int*)self = 0;
@@ -798,7 +798,7 @@ return result;
 }
 [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 internal static unsafe bool Equals2(std.TextIterator* self, std.TextIterator* _Right) {
-return (byte)(*(int*)self == *(int*)_Right ? 1 : 0) != 0;
+return *(int*)self == *(int*)_Right;
 }
 internal static unsafe std.TextListIterator* InitListIterator(std.TextListIterator* self, std.TextListNodes._Node* _Pnode, std.TextListProxy* _Plist) {
 *(int*)self = (int)_Pnode;

@@ -596,7 +596,7 @@ internal partial class Module1
         WideString* text;
         CMimeError* error = (CMimeError*)((byte*)_Pdest + 8);
         text = (WideString*)((byte*)error + 4);
-        if (((uint)(*(int*)((byte*)text + 20))) >= 8)
+        if (*(uint*)((byte*)text + 20) >= 8)
         {
             delete((void*)(*(int*)text));
         }
@@ -729,7 +729,7 @@ internal partial class Module1
         WideString* text;
         CMimeError* error = (CMimeError*)((byte*)_Ptr + 8);
         text = (WideString*)((byte*)error + 4);
-        if (((uint)(*(int*)((byte*)text + 20))) >= 8)
+        if (*(uint*)((byte*)text + 20) >= 8)
         {
             delete((void*)(*(int*)text));
         }
@@ -852,7 +852,7 @@ internal partial class Module1
         WideString* text;
         CMimeError* error = (CMimeError*)((byte*)_Ptr + 8);
         text = (WideString*)((byte*)error + 4);
-        if (((uint)(*(int*)((byte*)text + 20))) >= 8)
+        if (*(uint*)((byte*)text + 20) >= 8)
         {
             delete((void*)(*(int*)text));
         }
@@ -950,7 +950,7 @@ internal partial class Module1
         WideString* text;
         CMimeError* error = (CMimeError*)((byte*)node + 8);
         text = (WideString*)((byte*)error + 4);
-        if (((uint)(*(int*)((byte*)text + 20))) >= 8)
+        if (*(uint*)((byte*)text + 20) >= 8)
         {
             delete((void*)(*(int*)text));
         }
@@ -999,7 +999,7 @@ internal partial class Module1
         WideString* text;
         CMimeError* error = (CMimeError*)((byte*)node + 8);
         text = (WideString*)((byte*)error + 4);
-        if (((uint)(*(int*)((byte*)text + 20))) >= 8)
+        if (*(uint*)((byte*)text + 20) >= 8)
         {
             delete((void*)(*(int*)text));
         }

@@ -33,7 +33,7 @@ internal partial class Module1
         }
         uint ptr = (uint)(*((int*)ppBuff));
         void* pVoid = (void*)ptr;
-        if (((int)ptr != (int)pszFixedBuffer ? false : true))
+        if ((int)ptr == (int)pszFixedBuffer)
         {
             if (nLength <= nFixedBufferLength)
             {
@@ -442,7 +442,7 @@ internal partial class Module1
             AtlThrow(-2147024809);
         }
         uint* numPointer = (uint*)(*((int*)ppBuff));
-        if ((numPointer != pszFixedBuffer ? false : true))
+        if (numPointer == pszFixedBuffer)
         {
             if (nLength <= nFixedBufferLength)
             {
@@ -586,7 +586,7 @@ internal partial class Module1
         }
         *((int*)a + 2) = ftell((_iobuf*)num);
         int num1 = (int)fgets(Line, Size, (_iobuf*)*((int*)a + 1));
-        return (num1 == 0 ? false : true);
+        return num1 != 0;
     }
 
     internal unsafe static void RewindFileLine(CVCardParser.CFileInput* a)
@@ -645,7 +645,7 @@ internal partial class Module1
 
     internal unsafe static bool IteratorsDiffer(TreeIterator3* a, TreeIterator3* _Right)
     {
-        return (int)(byte)((byte)((*((int*)a) == *((int*)_Right) ? 1 : 0)) == 0 ? 1 : 0) != 0;
+        return *((int*)a) != *((int*)_Right);
     }
 
     internal unsafe static TreeNodeValue* GetCursorValue(TreeNodeCursor* a)
@@ -738,7 +738,7 @@ internal partial class Module1
         sbyte* _Ptr;
         uint num = (uint)(*((int*)_Right + 4));
         _Ptr = (16 <= (uint)(*((int*)_Right + 5)) ? (sbyte*)(*((int*)_Right)) : (sbyte*)_Right);
-        return (int)(byte)((CompareNarrowSubstring(_Left, 0, (uint)(*((int*)_Left + 4)), _Ptr, num) >= 0 ? 0 : 1)) != 0;
+        return CompareNarrowSubstring(_Left, 0, (uint)(*((int*)_Left + 4)), _Ptr, num) < 0;
     }
 
     internal unsafe static TreeIterator3* InitTreeIterator(TreeIterator3* a, std.StringMapTree._Node* _Pnode, TreeHeaderAllocator* _Plist)
@@ -749,7 +749,7 @@ internal partial class Module1
 
     internal unsafe static bool IteratorsEqual(TreeIterator3* a, TreeIterator3* _Right)
     {
-        return (int)(byte)((*((int*)a) == *((int*)_Right) ? 1 : 0)) != 0;
+        return *((int*)a) == *((int*)_Right);
     }
 
     internal unsafe static TreeNodeValue* GetCursorValueRef(TreeNodeCursor* a)
@@ -884,7 +884,7 @@ internal partial class Module1
         sbyte* _Ptr;
         uint num = (uint)(*((int*)_Right + 4));
         _Ptr = (16 <= (uint)(*((int*)_Right + 5)) ? (sbyte*)(*((int*)_Right)) : (sbyte*)_Right);
-        return (int)(byte)((CompareNarrowSubstring(_Left, 0, (uint)(*((int*)_Left + 4)), _Ptr, num) >= 0 ? 0 : 1)) != 0;
+        return CompareNarrowSubstring(_Left, 0, (uint)(*((int*)_Left + 4)), _Ptr, num) < 0;
     }
 
     internal unsafe static TreeNodeAllocator* InitTreeNodeAllocator(TreeNodeAllocator* a, TreeAllocator2* b)

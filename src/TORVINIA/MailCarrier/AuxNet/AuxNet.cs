@@ -300,9 +300,8 @@ namespace TORVINIA.MailCarrier.AuxNet
 
 		private unsafe void FinalizeParser()
 		{
-			CTnefParser2* ptr;
-			CTnefParser2* ptr2 = (ptr = _parser);
-			if (ptr2 != null)
+			CTnefParser2* ptr = _parser;
+			if (ptr != null)
 			{
 				Module1.ClearAttachments(ptr);
 				Module1.delete(ptr);

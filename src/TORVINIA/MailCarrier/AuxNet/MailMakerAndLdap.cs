@@ -174,8 +174,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool HasLockObject()
     {
-        int hasLock = (GetLockObject() == null) ? 0 : 1;
-        return hasLock != 0;
+        return GetLockObject() != null;
     }
 
     /// <summary>
