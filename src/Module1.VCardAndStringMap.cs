@@ -2,10 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using ATL;
 using std;
-using d;
-using VCardLib;
-
-using vcard5;
 
 internal partial class Module1
 {

@@ -1,10 +1,5 @@
 using System.Runtime.InteropServices;
 
-// Namespaces that the vCard code imports; their types are declared in the global namespace.
-namespace d { }
-namespace VCardLib { }
-namespace vcard5 { }
-
 internal struct CVCardMaker { }
 
 internal struct CVCardParser
