@@ -1,6 +1,6 @@
 // Stand-in for the C++ standard library's template code (containers, iterators, allocators and
 // strings) that the native half of the image was compiled against. These are layout shells only:
-// the first commit's code reaches them through pointers and byte offsets, and the members that act
+// Module1 reaches them through pointers and byte offsets, and the members that act
 // on them live in Module1 (Strings.cs and Members.cs beside this file). Not the library itself.
 using System.Runtime.InteropServices;
 
