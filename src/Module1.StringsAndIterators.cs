@@ -448,14 +448,14 @@ internal partial class Module1 {
 
     internal static unsafe HashComparator* HashComparatorCopy(HashComparator* _0) => _0;
 
-    internal static unsafe WideCharPtrOut* InitCursorFromPointer(WideCharPtrOut* ptrdiff, char* _Parg, std._Container_base0* _Pstring) {
-        *(int*)ptrdiff = (int)_Parg;
-        return ptrdiff;
+    internal static unsafe WideCharPtrOut* InitCursorFromPointer(WideCharPtrOut* a, char* _Parg, std._Container_base0* _Pstring) {
+        *(int*)a = (int)_Parg;
+        return a;
     }
 
-    internal static unsafe WideCharPtrOut* AdvanceCursor(WideCharPtrOut* ptrdiff) {
-        *(int*)ptrdiff = *(int*)ptrdiff + 2;
-        return ptrdiff;
+    internal static unsafe WideCharPtrOut* AdvanceCursor(WideCharPtrOut* a) {
+        *(int*)a = *(int*)a + 2;
+        return a;
     }
 
     internal static unsafe void CopyCursorNoOp(WideCharPtrOut* _Right, WideCharPtrOut* _Sdest) {
@@ -483,24 +483,24 @@ internal partial class Module1 {
         }
     }
 
-    internal static unsafe WideCharPtr* InitWideIteratorFromPointer(WideCharPtr* ptrdiff, char* _Parg, std._Container_base0* _Pstring) {
-        *(int*)ptrdiff = (int)_Parg;
-        return ptrdiff;
+    internal static unsafe WideCharPtr* InitWideIteratorFromPointer(WideCharPtr* a, char* _Parg, std._Container_base0* _Pstring) {
+        *(int*)a = (int)_Parg;
+        return a;
     }
 
-    internal static unsafe WideCharPtr* AdvanceWideIterator(WideCharPtr* ptrdiff) {
-        *(int*)ptrdiff = *(int*)ptrdiff + 2;
-        return ptrdiff;
+    internal static unsafe WideCharPtr* AdvanceWideIterator(WideCharPtr* a) {
+        *(int*)a = *(int*)a + 2;
+        return a;
     }
 
-    internal static unsafe NarrowCharPtr* InitNarrowCursor(NarrowCharPtr* ptrdiff, sbyte* _Parg, std._Container_base0* _Pstring) {
-        *(int*)ptrdiff = (int)_Parg;
-        return ptrdiff;
+    internal static unsafe NarrowCharPtr* InitNarrowCursor(NarrowCharPtr* a, sbyte* _Parg, std._Container_base0* _Pstring) {
+        *(int*)a = (int)_Parg;
+        return a;
     }
 
-    internal static unsafe NarrowCharPtr* AdvanceNarrowCursor(NarrowCharPtr* ptrdiff) {
-        *(int*)ptrdiff = *(int*)ptrdiff + 1;
-        return ptrdiff;
+    internal static unsafe NarrowCharPtr* AdvanceNarrowCursor(NarrowCharPtr* a) {
+        *(int*)a = *(int*)a + 1;
+        return a;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -524,9 +524,9 @@ internal partial class Module1 {
 
     internal static unsafe TreeMap._Node* AllocateTreeNodes(TreeAllocator* a, uint _Count) => AllocateTreeMapNodeArray(_Count, 0);
 
-    internal static unsafe TreeIterator2* InitTreeIterator(TreeIterator2* ptrdiff, TreeMap._Node* _Pnode, NodeAllocator2* _Plist) {
-        *(int*)ptrdiff = (int)_Pnode;
-        return ptrdiff;
+    internal static unsafe TreeIterator2* InitTreeIterator(TreeIterator2* a, TreeMap._Node* _Pnode, NodeAllocator2* _Plist) {
+        *(int*)a = (int)_Pnode;
+        return a;
     }
 
     internal static unsafe TreeMap._Node* TreeIteratorNode(TreeIterator2* a) => (TreeMap._Node*)*(int*)a;
@@ -535,9 +535,9 @@ internal partial class Module1 {
 
     internal static unsafe ListMap._Node* AllocateListNodes(ListAllocator* a, uint _Count) => AllocateListMapNodeArray(_Count, 0);
 
-    internal static unsafe SetIteratorB* InitSetIteratorB(SetIteratorB* ptrdiff, ListMap._Node* _Pnode, ListComparatorB* _Plist) {
-        *(int*)ptrdiff = (int)_Pnode;
-        return ptrdiff;
+    internal static unsafe SetIteratorB* InitSetIteratorB(SetIteratorB* a, ListMap._Node* _Pnode, ListComparatorB* _Plist) {
+        *(int*)a = (int)_Pnode;
+        return a;
     }
 
     internal static unsafe ListMap._Node* SetIteratorBNode(SetIteratorB* a) => (ListMap._Node*)*(int*)a;
@@ -575,9 +575,9 @@ internal partial class Module1 {
     internal static unsafe void NoOpNarrowAssign(NarrowCharPtr* _Right, NarrowCharPtr* _Sdest) {
     }
 
-    internal static unsafe SetIterator2* InitSetIterator(SetIterator2* ptrdiff, SetTree._Node* _Pnode, SetComparator* _Plist) {
-        *(int*)ptrdiff = (int)_Pnode;
-        return ptrdiff;
+    internal static unsafe SetIterator2* InitSetIterator(SetIterator2* a, SetTree._Node* _Pnode, SetComparator* _Plist) {
+        *(int*)a = (int)_Pnode;
+        return a;
     }
 
     internal static unsafe SetTree._Node* SetIteratorNode(SetIteratorC* a) => (SetTree._Node*)*(int*)a;
@@ -645,9 +645,9 @@ internal partial class Module1 {
 
     internal static unsafe HashNodeMap._Node* AllocateHashNodes(HashAllocatorC* a, uint _Count) => AllocateHashNodeArray(_Count, 0);
 
-    internal static unsafe LinkedIterator* InitLinkedIterator(LinkedIterator* ptrdiff, SetTree._Node* _Pnode, SetComparator* _Plist) {
-        *(int*)ptrdiff = (int)_Pnode;
-        return ptrdiff;
+    internal static unsafe LinkedIterator* InitLinkedIterator(LinkedIterator* a, SetTree._Node* _Pnode, SetComparator* _Plist) {
+        *(int*)a = (int)_Pnode;
+        return a;
     }
 
     internal static unsafe NodeIteratorRange* RetreatNodeIterator(NodeIteratorRange* a, int _Off) {
@@ -691,9 +691,9 @@ internal partial class Module1 {
 
     internal static unsafe PairHolder* InitPairHolder(PairHolder* a, KeyValue _Parg) => a;
 
-    internal static unsafe SetIteratorC* InitSetIteratorC(SetIteratorC* ptrdiff, SetTree._Node* _Pnode, SetComparator* _Plist) {
-        *(int*)ptrdiff = (int)_Pnode;
-        return ptrdiff;
+    internal static unsafe SetIteratorC* InitSetIteratorC(SetIteratorC* a, SetTree._Node* _Pnode, SetComparator* _Plist) {
+        *(int*)a = (int)_Pnode;
+        return a;
     }
 
     internal static unsafe NodeIteratorRange* AdvanceNodeIterator(NodeIteratorRange* a, int _Off) {
@@ -729,9 +729,9 @@ internal partial class Module1 {
         return 0 != CompareWideSubstring(_Left, 0, (uint)(*(int*)((nint)_Left + 16)), _Right, num);
     }
 
-    internal static unsafe PairArgs* InitPairArgs(PairArgs* ptrdiff, WideString* _Val1, WideString* _Val2) {
-        ConstructPairArgs((PairArgsBase*)ptrdiff, _Val1, _Val2);
-        return ptrdiff;
+    internal static unsafe PairArgs* InitPairArgs(PairArgs* a, WideString* _Val1, WideString* _Val2) {
+        ConstructPairArgs((PairArgsBase*)a, _Val1, _Val2);
+        return a;
     }
 
     /// <summary>
