@@ -148,13 +148,13 @@ internal partial class Module1 {
             // The length includes the terminator, so the converted text is terminated too. Only a
             // count above 4096 switches to the heap, and the heap block is sized at two bytes per
             // character, so a 3000-byte source gets a 6000-byte block.
-            int v3 = lstrlenA(psz) + 1;
-            if (v3 > 4096)
-                *(int*)a = (int)malloc((uint)(v3 << 1));
+            int length = lstrlenA(psz) + 1;
+            if (length > 4096)
+                *(int*)a = (int)malloc((uint)(length << 1));
 
             // Code page 0 is the system ANSI page. The output capacity passed is the input byte
             // count, which is enough because each input byte yields at most one wide character.
-            MultiByteToWideChar(0, 0, psz, v3, (char*)*(int*)a, v3);
+            MultiByteToWideChar(0, 0, psz, length, (char*)*(int*)a, length);
         }
 
         return a;
@@ -165,8 +165,8 @@ internal partial class Module1 {
     /// result are never freed.
     /// </summary>
     internal static unsafe void ReleaseWideBuffer(WideConvertBuffer* a) {
-        var v1 = (uint)(*(int*)a);
-        if ((int)v1 != (nint)a + 4) free((void*)v1);
+        var buffer = (uint)(*(int*)a);
+        if ((int)buffer != (nint)a + 4) free((void*)buffer);
     }
 
     internal static unsafe char* WideBufferData(WideConvertBuffer* a) => (char*)*(int*)a;
@@ -193,20 +193,20 @@ internal partial class Module1 {
         if (psz == null)
             *(int*)a = 0;
         else {
-            int v4 = lstrlenW(psz) + 1;
-            var v3 = v4 << 1;
-            if (v3 > 4096)
-                *(int*)a = (int)malloc((uint)v3);
+            int length = lstrlenW(psz) + 1;
+            var byteCount = length << 1;
+            if (byteCount > 4096)
+                *(int*)a = (int)malloc((uint)byteCount);
 
-            WideCharToMultiByte(0, 0, psz, v4, (sbyte*)*(int*)a, v3, null, null);
+            WideCharToMultiByte(0, 0, psz, length, (sbyte*)*(int*)a, byteCount, null, null);
         }
 
         return a;
     }
 
     internal static unsafe void ReleaseNarrowBuffer(NarrowConvertBuffer* a) {
-        var v1 = (uint)(*(int*)a);
-        if ((int)v1 != (nint)a + 4) free((void*)v1);
+        var buffer = (uint)(*(int*)a);
+        if ((int)buffer != (nint)a + 4) free((void*)buffer);
     }
 
     internal static unsafe sbyte* NarrowBufferData(NarrowConvertBuffer* a) => (sbyte*)*(int*)a;
@@ -436,9 +436,9 @@ internal partial class Module1 {
         if (psz == null)
             *(int*)a = 0;
         else {
-            int v3 = lstrlenA(psz) + 1;
-            if (v3 > 4096) *(int*)a = (int)malloc((uint)(v3 << 1));
-            MultiByteToWideChar(nCodePage, 0, psz, v3, (char*)*(int*)a, v3);
+            int length = lstrlenA(psz) + 1;
+            if (length > 4096) *(int*)a = (int)malloc((uint)(length << 1));
+            MultiByteToWideChar(nCodePage, 0, psz, length, (char*)*(int*)a, length);
         }
     }
 
@@ -476,10 +476,10 @@ internal partial class Module1 {
         if (psz == null)
             *(int*)a = 0;
         else {
-            int v3 = lstrlenW(psz) + 1;
-            var v5 = v3 << 1;
-            if (v5 > 4096) *(int*)a = (int)malloc((uint)v5);
-            WideCharToMultiByte(nCodePage, 0, psz, v3, (sbyte*)*(int*)a, v5, null, null);
+            int length = lstrlenW(psz) + 1;
+            var byteCount = length << 1;
+            if (byteCount > 4096) *(int*)a = (int)malloc((uint)byteCount);
+            WideCharToMultiByte(nCodePage, 0, psz, length, (sbyte*)*(int*)a, byteCount, null, null);
         }
     }
 
