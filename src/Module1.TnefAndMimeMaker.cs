@@ -126,7 +126,7 @@ internal partial class Module1
 
     internal static unsafe ushort SwapWord(byte* p)
     {
-        return *((ushort*)(byte*)p);
+        return *(ushort*)p;
     }
 
     internal static unsafe uint SwapDWord(byte* p)
