@@ -769,7 +769,7 @@ internal partial class Module1
 			// The scratch buffer holds cchOutput bytes. The decoder writes at most cchOutput - 1
 			// bytes plus the terminator, so it fits.
 			sbyte* decoded = (sbyte*)malloc((uint)cchOutput);
-			DecodeIso2022Jp(pInput, decoded, cchOutput);
+			DecodeIso2022Kr(pInput, decoded, cchOutput);
 			if (MultiByteToWideChar(949u, 0u, decoded, -1, pOutput, cchOutput) == 0)
 			{
 				// The buffer is freed on both paths.
@@ -790,7 +790,7 @@ internal partial class Module1
 	/// SO (14) and SI (15) in the range 33..126 get their high bit set, and other escape sequences
 	/// are skipped. The output is always null-terminated and at most dstlen - 1 bytes long.
 	/// </summary>
-	internal static unsafe void DecodeIso2022Jp(sbyte* srcbuf, sbyte* dstbuf, int dstlen)
+	internal static unsafe void DecodeIso2022Kr(sbyte* srcbuf, sbyte* dstbuf, int dstlen)
 	{
 		int written = 0;
 		sbyte current = *srcbuf;
