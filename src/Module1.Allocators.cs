@@ -240,14 +240,14 @@ internal static unsafe std.ContainerHead* GetBaseIterator(std.ContainerHead* sel
 ConstructContainerHead((std.ContainerHeadB*)self);
 return self;
 }
-internal static unsafe uint GetTypeId(std.HashTable* self) {
+internal static unsafe uint GetHashTableMaxSize(std.HashTable* self) {
 return 76695844u;
 }
 internal static unsafe std.Bookmark* GetBaseIteratorAlt(std.Bookmark* self) {
 ConstructContainerHead((std.ContainerHeadB*)self);
 return self;
 }
-internal static unsafe uint GetEntryTypeId(std.HashComparator* self) {
+internal static unsafe uint GetHashComparatorMaxSize(std.HashComparator* self) {
 return 76695844u;
 }
 [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -888,7 +888,7 @@ return self;
 internal static unsafe uint GetMaxStateSize(std.AttachmentList* self) {
 return 1073741823u;
 }
-internal static unsafe uint GetListTypeId(std.TextList* self) {
+internal static unsafe uint GetTextListMaxSize(std.TextList* self) {
 return 153391689u;
 }
 internal static unsafe std.TextListHandle* InitListHandleAlt(std.TextListHandle* self, std.TextListNodes._Node* _Pnode, std.TextListProxy* _Plist) {

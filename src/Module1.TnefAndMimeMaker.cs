@@ -549,32 +549,32 @@ internal partial class Module1
         return (DequeContainer._Node*)(*(int*)iterator);
     }
 
-    internal static unsafe uint GetKeySetKey(KeySetBase* self)
+    internal static unsafe uint GetKeySetMaxSize(KeySetBase* self)
     {
         return 71582788U;
     }
 
-    internal static unsafe uint GetPairKey(PairHolder2* self)
+    internal static unsafe uint GetPairHolderMaxSize(PairHolder2* self)
     {
         return 76695844U;
     }
 
-    internal static unsafe uint GetQueueKey(QueueHolder* self)
+    internal static unsafe uint GetQueueMaxSize(QueueHolder* self)
     {
         return 27531841U;
     }
 
-    internal static unsafe uint GetAllocatorKey(AllocatorBase2* self)
+    internal static unsafe uint GetAllocatorBaseMaxSize(AllocatorBase2* self)
     {
         return 71582788U;
     }
 
-    internal static unsafe uint GetBaseAllocatorKey(BaseAllocator* self)
+    internal static unsafe uint GetBaseAllocatorMaxSize(BaseAllocator* self)
     {
         return 76695844U;
     }
 
-    internal static unsafe uint GetFacadeKey(FacadeBase* self)
+    internal static unsafe uint GetFacadeMaxSize(FacadeBase* self)
     {
         return 27531841U;
     }
