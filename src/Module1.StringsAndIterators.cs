@@ -570,7 +570,7 @@ internal partial class Module1 {
     /// <summary>
     /// Difference in characters; a gap of 8 bytes gives 4.
     /// </summary>
-    internal static unsafe int CursorDistance(WideCharPtrOut* a, WideCharPtrOut* _Right) => (int)((int)((uint)(*(int*)a - *(int*)_Right)) >> 1);
+    internal static unsafe int CursorDistance(WideCharPtrOut* a, WideCharPtrOut* _Right) => (*(int*)a - *(int*)_Right) >> 1;
 
     internal static unsafe void NoOpNarrowAssign(NarrowCharPtr* _Right, NarrowCharPtr* _Sdest) {
     }
@@ -651,7 +651,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe NodeIteratorRange* RetreatNodeIterator(NodeIteratorRange* a, int _Off) {
-        *(int*)((nint)a + 8) = (int)((int)((uint)(*(int*)((nint)a + 8))) - _Off);
+        *(int*)((nint)a + 8) -= _Off;
         return a;
     }
 
@@ -697,7 +697,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe NodeIteratorRange* AdvanceNodeIterator(NodeIteratorRange* a, int _Off) {
-        *(int*)((nint)a + 8) = (int)((int)((uint)(*(int*)((nint)a + 8))) + _Off);
+        *(int*)((nint)a + 8) += _Off;
         return a;
     }
 

@@ -367,7 +367,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool IsEmpty(ElementLimit* self)
     {
-        return ((*(int*)((byte*)self + 4) == 0) ? ((byte)1) : ((byte)0)) != 0;
+        return *(int*)((byte*)self + 4) == 0;
     }
 
     internal static unsafe CMimeError* GetErrorBase(VectorIterator* iterator)
@@ -585,7 +585,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe PairResult* ConstructStringFromValue(HashTable* self, PairResult* result, NodeHeader* _Val)
+    internal static unsafe PairResult* InsertStringValue(HashTable* self, PairResult* result, NodeHeader* _Val)
     {
         InsertHashNode((HashTable*)self, result, BuyHashNodeCopy((HashAllocator*)self, _Val), false);
         return result;
